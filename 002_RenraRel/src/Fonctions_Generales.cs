@@ -1,0 +1,9 @@
+using unvell.ReoGrid.Data;
+
+namespace RenraRel
+{
+    class Fonctions_Generales
+    {
+
+    }
+}

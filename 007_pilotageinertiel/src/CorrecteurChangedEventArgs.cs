@@ -1,0 +1,8 @@
+using System;
+
+namespace pilotage_inertiel
+{
+    public class CorrecteurChangedEventArgs : System.EventArgs
+    {
+    }
+}
