@@ -552,7 +552,7 @@ namespace pilotage_inertiel
 
                                             List<double> value_liste = new List<double>();
                                             string context = values[4];
-                                            for (int index = 4; index < values.Count() - 1; index++)
+                                            for (int index = 5; index < values.Count() - 1; index++)
                                             {
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }
@@ -576,7 +576,7 @@ namespace pilotage_inertiel
 
                                             List<double> value_liste = new List<double>();
                                             string context = values[4];
-                                            for (int index = 4; index < values.Count() - 1; index++)
+                                            for (int index = 5; index < values.Count() - 1; index++)
                                             {
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }
@@ -600,7 +600,7 @@ namespace pilotage_inertiel
 
                                             List<double> value_liste = new List<double>();
                                             string context = values[4];
-                                            for (int index = 4; index < values.Count() - 1; index++)
+                                            for (int index = 5; index < values.Count() - 1; index++)
                                             {
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }

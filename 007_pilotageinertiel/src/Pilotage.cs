@@ -518,13 +518,15 @@ namespace pilotage_inertiel
       Add_cote("cote_" + this.cote_list.Count.ToString());
     }
 
-    public void Add_cote_atIndex(int index)
+    public Cote Add_cote_atIndex(int index)
     {
       if (verrouille == true)
       {
-        return;
+        return null;
       }
-      Add_cote(new Cote("cote_" + this.cote_list.Count.ToString()), index);
+      Cote cote = new Cote("cote_" + this.cote_list.Count.ToString());
+      Add_cote(cote, index);
+      return cote;
     }
 
     public void Add_cote(Cote c)
