@@ -51,6 +51,7 @@ namespace Math_Stat_C
                 double limit = 1.5 * s;
                 // Winsorising clips values to md ± 1.5·s rather than removing them, so the count n
                 // stays the same on every pass.
+                temp = Vector.Copy(datas);
                 for (int i = 0; i < temp.Count(); i++)
                 {
                     if (temp[i] > md + limit)

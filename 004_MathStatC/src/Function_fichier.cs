@@ -1,18 +1,5 @@
-using System.Data.OleDb;
 using System.Windows.Forms;
 using System.IO;
-using Pipelib;
-using gestionlangue;
-using Accord.Math;
-using Accord.Math.Decompositions;
-using Accord.Statistics;
-using Accord.Statistics.Analysis;
-using Accord.Statistics.Models.Regression;
-using Accord.Statistics.Models.Regression.Linear;
-using Accord.Statistics.Distributions.Multivariate;
-using Accord.Math.Optimization.Losses;
-using Accord.Collections;
-using Accord.Statistics.Kernels;
 
 namespace Math_Stat_C
 {

@@ -535,10 +535,8 @@ namespace Math_Stat_C
                 // The critical t value is taken at α/(2n) with n-2 degrees of freedom and uses the
                 // current n, which is updated at the end of each pass.
                 t_student = Math.Abs(new Accord.Statistics.Distributions.Univariate.TDistribution(n - 2).InverseDistributionFunction(0.05 / (2 * n)));
-                // The leading factor is the current count divided by √n. On the first pass both
-                // come from the same count, so this reduces to the usual (n-1)/√n form only when
-                // taille equals n-1, which does not hold here.
-                G_critique = taille / Math.Pow(n, 0.5) * Math.Pow(Math.Pow(t_student, 2) / (n - 2 + Math.Pow(t_student, 2)), 0.5);
+                // Grubbs' critical value (n-1)/√n · √(t²/(n-2+t²)), taille being the current count n.
+                G_critique = (taille - 1) / Math.Pow(n, 0.5) * Math.Pow(Math.Pow(t_student, 2) / (n - 2 + Math.Pow(t_student, 2)), 0.5);
 
                 Meta.Numerics.Statistics.Sample a_retirer = new Meta.Numerics.Statistics.Sample();
                 foreach (var item in restant)

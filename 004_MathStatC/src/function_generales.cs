@@ -1,22 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Data.OleDb;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.IO;
-using Pipelib;
-using gestionlangue;
 using Accord.Math;
-using Accord.Math.Decompositions;
-using Accord.Statistics;
-using Accord.Statistics.Analysis;
-using Accord.Statistics.Models.Regression;
-using Accord.Statistics.Models.Regression.Linear;
-using Accord.Statistics.Distributions.Multivariate;
-using Accord.Math.Optimization.Losses;
 using System.Linq;
-using Accord.Collections;
-using Accord.Statistics.Kernels;
 using System.Runtime.Serialization.Formatters.Binary;
 
 
