@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Math_Stat_C;
-using math_stat;
 using Meta.Numerics.Statistics;
 using Microsoft.VisualBasic;
 using static Math_Stat_C.Capabilite;
@@ -16,7 +15,7 @@ namespace Histogramme2014
 	{
 		
 
-		public Histo_2014(type_distrib _type_Distrib = Capabilite.type_distrib.normal) : base()
+		public Histo_2014(type_distrib _type_Distrib = Capabilite.type_distrib.Normale) : base()
 		{
 			Load += Control_histo_Load;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Math_Stat_C;
-using math_stat;
 using Meta.Numerics.Statistics;
 using Meta.Numerics.Statistics.Distributions;
 using Microsoft.VisualBasic;
@@ -452,7 +451,7 @@ namespace Histogramme2014
 								double surface;
 								switch (type_Distrib)
 								{
-									case type_distrib.normal:
+									case type_distrib.Normale:
 										// Multiplying n by Largeur scales the fitted density to
 										// counts. For example, 50 values in classes 0.1 wide give
 										// an area of 5.
@@ -462,44 +461,14 @@ namespace Histogramme2014
 										CY = CC.CY;
 										chart1.Series[serie].Points.DataBindXY(CX, CY);
 										break;
-									case type_distrib.lognorm:
+									case type_distrib.log3:
 										surface = SD1[n].nb_valeur * SD1[n].Largeur;
 										CC.tableau_trace_courbe(surface);
 										CX = CC.CX;
 										CY = CC.CY;
 										chart1.Series[serie].Points.DataBindXY(CX, CY);
 										break;
-									case type_distrib.gamma3:
-										surface = SD1[n].nb_valeur * SD1[n].Largeur;
-										CC.tableau_trace_courbe(surface);
-										CX = CC.CX;
-										CY = CC.CY;
-										chart1.Series[serie].Points.DataBindXY(CX, CY);
-										break;
-									case type_distrib.weibull3:
-										surface = SD1[n].nb_valeur * SD1[n].Largeur;
-										CC.tableau_trace_courbe(surface);
-										CX = CC.CX;
-										CY = CC.CY;
-										chart1.Series[serie].Points.DataBindXY(CX, CY);
-										break;
-									case type_distrib.Multinomial:
-										surface = SD1[n].nb_valeur * SD1[n].Largeur;
-										// The Multinomial case passes the class width alone
-										// instead of that area.
-										CC.tableau_trace_courbe(SD1[n].Largeur);
-										CX = CC.CX;
-										CY = CC.CY;
-										chart1.Series[serie].Points.DataBindXY(CX, CY);
-										break;
-									case type_distrib.binomial:
-										surface = SD1[n].nb_valeur * SD1[n].Largeur;
-										CC.tableau_trace_courbe(surface);
-										CX = CC.CX;
-										CY = CC.CY;
-										chart1.Series[serie].Points.DataBindXY(CX, CY);
-										break;
-									case type_distrib.Poisson:
+									case type_distrib.Weibull3:
 										surface = SD1[n].nb_valeur * SD1[n].Largeur;
 										CC.tableau_trace_courbe(surface);
 										CX = CC.CX;
@@ -709,9 +678,9 @@ namespace Histogramme2014
 						// LoiNormalecum of -Largeur/2sig. The curve's value at the mean then
 						// equals n(1 - 2p).
 						u = -SD1[n].Largeur / 2d / SD1[n].sig;
-						var p = math_stat.Math_stat.LoiNormalecum(ref u);
+						var p = Function_stat.LoiNormalecum(u);
 						u = (1d - 2d * p) * SD1[n].nb_valeur;
-						var e = math_stat.Math_stat.loi_normale(SD1[n].Moy, SD1[n].Moy, SD1[n].sig);
+						var e = Function_stat.loi_normale(SD1[n].Moy, SD1[n].Moy, SD1[n].sig);
 						e = u / e;
 
 						u = SD1[n].Moy - 3d * SD1[n].sig;
@@ -721,7 +690,7 @@ namespace Histogramme2014
 						// sig/5, about 31 points.
 						for (double i = u; pas >= 0 ? i <= d : i >= d; i += pas)
 						{
-							var g = math_stat.Math_stat.loi_normale(i, SD1[n].Moy, SD1[n].sig);
+							var g = Function_stat.loi_normale(i, SD1[n].Moy, SD1[n].sig);
 							g *= e;
 							chart1.Series[serie].Points.AddXY(i, g);
 						}
