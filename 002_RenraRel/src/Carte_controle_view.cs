@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using math_stat;
-using EllipseProtect;
 
 namespace RenraRel
 {
@@ -137,7 +135,7 @@ namespace RenraRel
                 grid.Width = (int)(200 * scale);
 
                 //GRAPHE HISTO 
-                Histogramme2014.Histo_2014 h = new Histogramme2014.Histo_2014(Math_Stat_C.Capabilite.type_distrib.normale);
+                Histogramme2014.Histo_2014 h = new Histogramme2014.Histo_2014(Math_Stat_C.Capabilite.type_distrib.Normale);
                 envoie_donnee_histo(c, h);
                 h.Height = (int)height / 4;
                 h.Width = (int)(200 * scale);
@@ -199,7 +197,7 @@ namespace RenraRel
                     // Values that PointVirgule returns as double.MaxValue are skipped. Samples
                     // left with no values are not added, so the chart never gets an empty
                     // subgroup.
-                    double dd = math_stat.Math_stat.PointVirgule(s);
+                    double dd = Math_Stat_C.function_generales.PointVirgule(s);
                     if (dd != double.MaxValue) d.Add(dd);
                 }
                 if (d.Count > 0) // ne rien faire si vide
@@ -225,12 +223,12 @@ namespace RenraRel
             graph.don[0].LSI = caract.Tolerance_min;
             // double.MaxValue stands for a missing limit. The four tests below pick the tolerance
             // type from which limits are present, and only the two-sided case sets a target.
-            if (caract.Tolerance_max == Double.MaxValue && caract.Tolerance_min == Double.MaxValue) graph.don[0].type_de_cote = Histogramme2014.Histo_2014.TCote.rien_du_tout;
-            if (caract.Tolerance_min == Double.MaxValue && caract.Tolerance_max != Double.MaxValue) graph.don[0].type_de_cote = Histogramme2014.Histo_2014.TCote.max;
-            if (caract.Tolerance_min != Double.MaxValue && caract.Tolerance_max == Double.MaxValue) graph.don[0].type_de_cote = Histogramme2014.Histo_2014.TCote.min;
+            if (caract.Tolerance_max == Double.MaxValue && caract.Tolerance_min == Double.MaxValue) graph.don[0].type_de_cote = Histogramme2014.Histo_2014.TCote.rien;
+            if (caract.Tolerance_min == Double.MaxValue && caract.Tolerance_max != Double.MaxValue) graph.don[0].type_de_cote = Histogramme2014.Histo_2014.TCote.Max;
+            if (caract.Tolerance_min != Double.MaxValue && caract.Tolerance_max == Double.MaxValue) graph.don[0].type_de_cote = Histogramme2014.Histo_2014.TCote.Min;
             if (caract.Tolerance_min != Double.MaxValue && caract.Tolerance_max != Double.MaxValue)
             {
-                graph.don[0].type_de_cote = Histogramme2014.Histo_2014.TCote.min_max;
+                graph.don[0].type_de_cote = Histogramme2014.Histo_2014.TCote.cible;
                 graph.don[0].cible = (caract.Tolerance_max + caract.Tolerance_min) / 2;
             }
             graph.don[0].pas_de_perte = true;
@@ -314,11 +312,11 @@ namespace RenraRel
             l1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             l1.Size = new System.Drawing.Size((int)(grid.Width), (int)(20 * scale));
             Label l2 = new Label();
-            l2.Text = "X = " + Format(m, math_stat.Math_stat.format_adapté(m, s));
+            l2.Text = "X = " + Format(m, Math_Stat_C.function_generales.format_adapté(m, s));
             l2.Font = new System.Drawing.Font(design.font, 10f);
             l2.Location = new System.Drawing.Point(0, (int)(40 * scale));
             Label l3 = new Label();
-            l3.Text = "σ = " + Format(s, math_stat.Math_stat.format_adapté(m, s));
+            l3.Text = "σ = " + Format(s, Math_Stat_C.function_generales.format_adapté(m, s));
             l3.Font = new System.Drawing.Font(design.font, 10f);
             l3.Location = new System.Drawing.Point(100, (int)(40 * scale));
             Label l4 = new Label();

@@ -1,4 +1,3 @@
-using unvell.ReoGrid.Data;
 
 namespace RenraRel
 {

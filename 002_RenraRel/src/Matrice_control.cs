@@ -1,4 +1,3 @@
-using Meta.Numerics.Functions;
 using Meta.Numerics.Statistics;
 using Meta.Numerics.Statistics.Distributions;
 using pilotage_inertiel;
@@ -170,24 +169,15 @@ namespace RenraRel
             init = false;
         }
         /// <summary>
-        /// Colours a header cell by its diagnostic. Weighting and Ok get the two header colours,
-        /// protection gets gold, and every other handled cause gets red. Values not listed leave
-        /// the style unchanged.
+        /// Colours a header cell by its diagnostic: cote_OK and correcteur_OK get the header colour,
+        /// every other cause gets red.
         /// </summary>
         public void update_color_correcteur(int i, int j, Cause_erreur erreur)
         {
             switch (erreur)
             {
-                case Cause_erreur.Ponderation:
-                    sheet.SetRangeStyles(i, j, 1, 1, new WorksheetRangeStyle
-                    {
-                        Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextColor | PlainStyleFlag.Bold,
-                        BackColor = Global.bleu_tiffany,
-                        TextColor = Global.white,
-                        Bold = false,
-                    });
-                    break;
-                case Cause_erreur.Ok:
+                case Cause_erreur.correcteur_OK:
+                case Cause_erreur.cote_OK:
                     sheet.SetRangeStyles(i, j, 1, 1, new WorksheetRangeStyle
                     {
                         Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextColor | PlainStyleFlag.Bold,
@@ -196,56 +186,16 @@ namespace RenraRel
                         Bold = false,
                     });
                     break;
-                case Cause_erreur.Type_Cote:
-                    sheet.SetRangeStyles(i, j, 1, 1, new WorksheetRangeStyle
-                    {
-                        Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextColor | PlainStyleFlag.Bold,
-                        BackColor = Global.byzantium,
-                        TextColor = Global.white,
-                        Bold = false,
-                    });
-                    break;
-                case Cause_erreur.Type_Contexte:
+                case Cause_erreur.correcteur_vide:
+                case Cause_erreur.correcteur_colineaire:
+                case Cause_erreur.correcteur_local_vide:
+                case Cause_erreur.trop_correcteurs:
+                case Cause_erreur.cote_vide:
+                case Cause_erreur.cote_local_vide:
                     sheet.SetRangeStyles(i, j, 1, 1, new WorksheetRangeStyle
                     {
                         Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextColor | PlainStyleFlag.Bold,
                         BackColor = Global.rouge_capuche,
-                        TextColor = Global.white,
-                        Bold = false,
-                    });
-                    break;
-                case Cause_erreur.Inutile:
-                    sheet.SetRangeStyles(i, j, 1, 1, new WorksheetRangeStyle
-                    {
-                        Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextColor | PlainStyleFlag.Bold,
-                        BackColor = Global.rouge_capuche,
-                        TextColor = Global.white,
-                        Bold = false,
-                    });
-                    break;
-                case Cause_erreur.Manquant:
-                    sheet.SetRangeStyles(i, j, 1, 1, new WorksheetRangeStyle
-                    {
-                        Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextColor | PlainStyleFlag.Bold,
-                        BackColor = Global.rouge_capuche,
-                        TextColor = Global.white,
-                        Bold = false,
-                    });
-                    break;
-                case Cause_erreur.Mode_Operatoire:
-                    sheet.SetRangeStyles(i, j, 1, 1, new WorksheetRangeStyle
-                    {
-                        Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextColor | PlainStyleFlag.Bold,
-                        BackColor = Global.rouge_capuche,
-                        TextColor = Global.white,
-                        Bold = false,
-                    });
-                    break;
-                case Cause_erreur.Protection:
-                    sheet.SetRangeStyles(i, j, 1, 1, new WorksheetRangeStyle
-                    {
-                        Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextColor | PlainStyleFlag.Bold,
-                        BackColor = Global.bouton_or,
                         TextColor = Global.white,
                         Bold = false,
                     });

@@ -1,10 +1,6 @@
 using unvell.ReoGrid;
-using unvell.ReoGrid.Data;
-using math_stat;
-using unvell.ReoGrid.IO;
 using System.Windows.Controls;
 using System.Windows;
-using EllipseProtect;
 
 
 namespace RenraRel

@@ -12,7 +12,6 @@ using unvell.ReoGrid;
 using System.Windows.Media.Animation;
 using System.Windows.Forms.Integration;
 using System.Windows.Interop;
-using unvell.ReoGrid.Data;
 using unvell.ReoGrid.CellTypes;
 using System.Windows.Threading;
 using unvell.ReoGrid.Rendering;

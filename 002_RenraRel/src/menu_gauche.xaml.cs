@@ -1,9 +1,6 @@
 using System.CodeDom;
 using System.Windows;
 using System.Windows.Controls;
-using Ellisetting.Code.parse_export;
-using Ellisetting.Code.parse_import;
-using Ellisetting.Code.view;
 using RenraRel;
 
 namespace RenraRel

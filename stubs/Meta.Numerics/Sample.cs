@@ -53,6 +53,9 @@ namespace Meta.Numerics.Statistics
 
         public UncertainValue PopulationMean => new UncertainValue(Stat.Mean(values));
 
+        /// <summary>Estimate of the population's standard deviation, with n - 1.</summary>
+        public UncertainValue PopulationStandardDeviation => new UncertainValue(Stat.StandardDeviation(values));
+
         /// <summary>Estimate of the population's variance, with n - 1.</summary>
         public UncertainValue PopulationVariance => new UncertainValue(Stat.Variance(values));
 
