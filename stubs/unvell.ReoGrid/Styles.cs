@@ -4,15 +4,40 @@ using unvell.ReoGrid.Graphics;
 
 namespace unvell.ReoGrid
 {
+    /// <summary>Settings combine as flags.</summary>
+    [Flags]
     public enum WorksheetSettings
     {
-        Behavior_AllowEditCell, Behavior_MouseWheelToZoom, Edit_AllowEmptyContentToFormattedCell, Edit_AllowInsertColumn,
-        Edit_AllowMergeCells, Edit_AllowMoveRanges, Edit_AllowSelection, Edit_AutoFormatCell, Edit_ChangeTabToFirstColumnWhenReachLast,
-        Edit_DragSelectionToMoveCells, Edit_EnableAutoFilter, Edit_Readonly, View_EnableCellContextMenu, View_ShowCellErrorIndicator,
-        View_ShowColumnDepartment, View_ShowColumnHeader, View_ShowGridLine, View_ShowHeaders, View_ShowRowHeader
+        Behavior_AllowEditCell = 1 << 0,
+        Behavior_MouseWheelToZoom = 1 << 1,
+        Edit_AllowEmptyContentToFormattedCell = 1 << 2,
+        Edit_AllowInsertColumn = 1 << 3,
+        Edit_AllowMergeCells = 1 << 4,
+        Edit_AllowMoveRanges = 1 << 5,
+        Edit_AllowSelection = 1 << 6,
+        Edit_AutoFormatCell = 1 << 7,
+        Edit_ChangeTabToFirstColumnWhenReachLast = 1 << 8,
+        Edit_DragSelectionToMoveCells = 1 << 9,
+        Edit_EnableAutoFilter = 1 << 10,
+        Edit_Readonly = 1 << 11,
+        View_EnableCellContextMenu = 1 << 12,
+        View_ShowCellErrorIndicator = 1 << 13,
+        View_ShowColumnDepartment = 1 << 14,
+        View_ShowColumnHeader = 1 << 15,
+        View_ShowGridLine = 1 << 16,
+        View_ShowHeaders = 1 << 17,
+        View_ShowRowHeader = 1 << 18
     }
 
-    public enum WorkbookSettings { View_ShowFormulaTip, View_ShowHorScroll, View_ShowScrollEndSpacing, View_ShowSheetTabControl }
+    /// <summary>Settings combine as flags.</summary>
+    [Flags]
+    public enum WorkbookSettings
+    {
+        View_ShowFormulaTip = 1 << 0,
+        View_ShowHorScroll = 1 << 1,
+        View_ShowScrollEndSpacing = 1 << 2,
+        View_ShowSheetTabControl = 1 << 3
+    }
 
     public enum SelectionForwardDirection { Right, Down }
 

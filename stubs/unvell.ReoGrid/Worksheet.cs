@@ -11,7 +11,7 @@ namespace unvell.ReoGrid
 {
     public class ReoGridControl : System.Windows.Forms.Control
     {
-        private readonly HashSet<WorkbookSettings> settings = new HashSet<WorkbookSettings>();
+        private WorkbookSettings settings;
 
         public Worksheet CurrentWorksheet { get; } = new Worksheet();
 
@@ -24,8 +24,7 @@ namespace unvell.ReoGrid
 
         public void SetSettings(WorkbookSettings setting, bool value)
         {
-            if (value) settings.Add(setting);
-            else settings.Remove(setting);
+            settings = value ? settings | setting : settings & ~setting;
         }
 
         public void DisableSettings(WorkbookSettings setting)
@@ -35,7 +34,7 @@ namespace unvell.ReoGrid
 
         public bool HasSettings(WorkbookSettings setting)
         {
-            return settings.Contains(setting);
+            return (settings & setting) == setting;
         }
 
         public void Undo()
@@ -117,7 +116,7 @@ namespace unvell.ReoGrid
     public class Worksheet
     {
         private readonly Dictionary<CellPosition, Cell> cells = new Dictionary<CellPosition, Cell>();
-        private readonly HashSet<WorksheetSettings> settings = new HashSet<WorksheetSettings>();
+        private WorksheetSettings settings;
 
         public Worksheet()
         {
@@ -150,7 +149,7 @@ namespace unvell.ReoGrid
         public void Reset()
         {
             cells.Clear();
-            settings.Clear();
+            settings = 0;
             MergedRanges.Clear();
             Borders.Clear();
             FocusPos = default(CellPosition);
@@ -284,8 +283,7 @@ namespace unvell.ReoGrid
 
         public void SetSettings(WorksheetSettings setting, bool value)
         {
-            if (value) settings.Add(setting);
-            else settings.Remove(setting);
+            settings = value ? settings | setting : settings & ~setting;
         }
 
         public void EnableSettings(WorksheetSettings setting)
@@ -295,7 +293,7 @@ namespace unvell.ReoGrid
 
         public bool HasSettings(WorksheetSettings setting)
         {
-            return settings.Contains(setting);
+            return (settings & setting) == setting;
         }
 
         public void FreezeToCell(int row, int col, FreezeArea area)
