@@ -23,21 +23,7 @@ static class Program
         var form = new Form { Text = "Histo_2014", ClientSize = new Size(640, 480) };
         form.Controls.Add(histo);
         if (args.Length > 0)
-        {
-            var timer = new Timer { Interval = 1000 };
-            timer.Tick += (s, e) =>
-            {
-                timer.Stop();
-                using (var image = new Bitmap(form.ClientSize.Width, form.ClientSize.Height))
-                {
-                    using (Graphics g = Graphics.FromImage(image))
-                        g.CopyFromScreen(form.PointToScreen(Point.Empty), Point.Empty, form.ClientSize);
-                    image.Save(args[0]);
-                }
-                form.Close();
-            };
-            form.Shown += (s, e) => timer.Start();
-        }
+            Capture.SaveWhenShown(form, args[0]);
         Application.Run(form);
     }
 }
