@@ -47,6 +47,8 @@ namespace RenraRel
             {
                 // This discards the current steering data without saving it.
                 pilotage = new pilotage_inertiel.Pilotage();
+                // The new document has no file yet, so Enregistrer asks for a path.
+                pilotage_inertiel.General.current_file = "";
                 mwd.show_cote();
                 // The title ends with " - " and no file name, because a new document has no path
                 // yet.

@@ -11,7 +11,7 @@ namespace RenraRel
 	public partial class Configure_export : UserControl
 	{
         /// <summary>
-        /// The checkboxes and template text are filled from Global.pilotage after
+        /// The checkboxes, template text and destination folder are filled from Global.pilotage after
         /// InitializeComponent. Setting IsChecked fires the Checked handlers, which write back the
         /// same value.
         /// </summary>
@@ -22,6 +22,7 @@ namespace RenraRel
             xls.IsChecked = Global.pilotage.export_xlsx;
             csv.IsChecked = Global.pilotage.export_csv;
             excel_exemple_txt.Text = Global.pilotage.export_excel_exemple;
+            repertoire_destination_txt.Text = Global.pilotage.export_dir;
         }
 
         private void xls_Checked(object sender, System.Windows.RoutedEventArgs e)

@@ -9,7 +9,7 @@ namespace pilotage_inertiel
     public class General
     {
         // Nom du dernier fichier de pilotage lu ou enregistré.
-        private static string current_file;
+        public static string current_file;
 
         // Obtenir le nom du fichier dans le chemin
         public static string GetFileName(string Path)
