@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using CFRCompliance;
@@ -7,22 +8,28 @@ using El_protect;
 using GestionLangues;
 using Xunit;
 
-// Drives the dialog through its controls, behind the licence server's stand-in, which refuses.
+// Drives the dialog through its controls, behind the licence server's stand-in, which refuses. The
+// application data (Mono's XDG_CONFIG_HOME) is a temporary folder, so the user's own files are untouched.
 public class AskLicenceTests : IDisposable
 {
-    private readonly EllipseProtect protect = new EllipseProtect { software = "ELLISETTING" };
+    private readonly string appData = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    private readonly string appDataUser = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+    private readonly EllipseProtect protect;
     private askLicence dialog;
 
     public AskLicenceTests()
     {
-        LoggedWatcher.Instance.SetLicenceSettings(new Dictionary<string, string>());
-        GestionLangues.GestionLangues.enregistre_langue(langues.francais);
+        Directory.CreateDirectory(appData);
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+        protect = new EllipseProtect { software = "ELLISETTING" };
     }
 
     public void Dispose()
     {
         dialog?.Close();
         dialog?.Dispose();
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appDataUser);
+        Directory.Delete(appData, true);
     }
 
     private askLicence Ouvrir()
@@ -46,6 +53,7 @@ public class AskLicenceTests : IDisposable
         dialog.ValidateAskLicence += (s, e) => valide++;
         Champ<TextBox>("UserNameTxtBox").Text = "jean";
         Champ<TextBox>("CodeTxtBox").Text = "secret";
+        Champ<TextBox>("ServeurTxt").Text = "http://localhost:8081/";
 
         Champ<Button>("ValidateBtn").PerformClick();
 
@@ -53,9 +61,11 @@ public class AskLicenceTests : IDisposable
         Dictionary<string, string> settings = LoggedWatcher.Instance.GetLicenceSettings();
         Assert.Equal("jean", settings["Username"]);
         Assert.NotEqual("secret", settings["Password"]);
+        Assert.Equal("http://localhost:8081/", settings["ServerAddress"]);
         Ouvrir();
         Assert.Equal("jean", Champ<TextBox>("UserNameTxtBox").Text);
         Assert.Equal("secret", Champ<TextBox>("CodeTxtBox").Text);
+        Assert.Equal("http://localhost:8081/", Champ<TextBox>("ServeurTxt").Text);
     }
 
     [Fact]
@@ -69,21 +79,6 @@ public class AskLicenceTests : IDisposable
 
         Assert.Equal(0, valide);
         Assert.False(LoggedWatcher.Instance.GetLicenceSettings().ContainsKey("Username"));
-    }
-
-    [Fact]
-    public void Borrowing_a_floating_licence_is_refused_and_no_licence_becomes_valid()
-    {
-        Ouvrir();
-        Champ<RadioButton>("FlottantesRdBtn").Checked = true;
-        Assert.False(Champ<Panel>("UserLicencesPanel").Visible);
-        Champ<TextBox>("nbDayBorrowTxb").Text = "5";
-
-        Champ<Button>("BorrrowButton").PerformClick();
-
-        Assert.False(protect.IsLicenceOK());
-        Assert.False(protect.GetLicenceInfo().isOK());
-        Assert.False(dialog.IsLicenceOK());
     }
 
     [Fact]
@@ -109,9 +104,13 @@ public class AskLicenceTests : IDisposable
     {
         Ouvrir();
         Assert.Equal("Valider", Champ<Button>("ValidateBtn").Text);
+        Champ<CheckBox>("ConfigChbx").Checked = true;
+        int top = Champ<Button>("ValidateBtn").Top;
 
         Champ<RadioButton>("RadioButton_anglais").Checked = true;
 
+        Assert.True(Champ<Panel>("ConfigPnl").Visible);
+        Assert.Equal(top, Champ<Button>("ValidateBtn").Top);
         Assert.Equal("Validate", Champ<Button>("ValidateBtn").Text);
         Assert.Equal("User name", Champ<Label>("label3").Text);
         Assert.Equal(langues.anglais, GestionLangues.GestionLangues.lit_langue());

@@ -12,7 +12,7 @@ namespace CFRCompliance
     {
         public static LoggedWatcher Instance { get; } = new LoggedWatcher();
 
-        private readonly string fichier = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CFRCompliance", "licence_settings.xml");
+        private string fichier => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CFRCompliance", "licence_settings.xml");
 
         /// <summary>The saved licence settings; empty when none are saved.</summary>
         public Dictionary<string, string> GetLicenceSettings()

@@ -20,6 +20,14 @@ namespace El_protect
         /// <summary>The licence server: the application setting "ServerAddress", else this machine.</summary>
         public static string APIPrefixAddress = ConfigurationManager.AppSettings["ServerAddress"] ?? "http://localhost/";
 
+        /// <summary>The library keeps auths.xml, with an Auths root, in the user's application data: an empty one is made when absent.</summary>
+        public EllipseProtect()
+        {
+            string auths = Application.UserAppDataPath + "/auths.xml";
+            if (!File.Exists(auths))
+                new XElement("Auths").Save(auths);
+        }
+
         public LicenceInfo GetLicenceInfo()
         {
             return new LicenceInfo();

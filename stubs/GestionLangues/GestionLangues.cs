@@ -13,7 +13,7 @@ namespace GestionLangues
     public class GestionLangues
     {
         // The chosen language is kept in a file of the user's application data.
-        private static readonly string fichier = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GestionLangues", "langue.txt");
+        private static string fichier => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "GestionLangues", "langue.txt");
 
         /// <summary>
         /// The text of a key in the current language. This stand-in holds no translation table, so
@@ -42,12 +42,17 @@ namespace GestionLangues
             lit_langue();
         }
 
-        /// <summary>Applies the resources of each control, by its name, and of the controls it holds.</summary>
+        /// <summary>
+        /// Applies the text of each control, by its name, and of the controls it holds; layout and
+        /// visibility stay as they are.
+        /// </summary>
         public static void applyResources(ComponentResourceManager resources, Control.ControlCollection controls)
         {
             foreach (Control control in controls)
             {
-                resources.ApplyResources(control, control.Name);
+                string text = resources.GetString(control.Name + ".Text");
+                if (text != null)
+                    control.Text = text;
                 applyResources(resources, control.Controls);
             }
         }

@@ -19,7 +19,7 @@ namespace Microsoft.Office.Interop.Excel
         public _Workbook Add(object template)
         {
             var workbook = new _Workbook();
-            Add(workbook);
+            base.Add(workbook);
             return workbook;
         }
     }

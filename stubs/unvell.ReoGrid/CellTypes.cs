@@ -54,13 +54,10 @@ namespace unvell.ReoGrid.CellTypes
 
     public class ButtonCell : CellBody
     {
-        public string Text { get; }
-
         public event EventHandler Click;
 
         public ButtonCell(string text)
         {
-            Text = text;
         }
     }
 }

@@ -32,8 +32,5 @@ namespace unvell.ReoGrid.Events
 
     public class ColumnsWidthChangedEventArgs : EventArgs
     {
-        public int Index { get; set; }
-        public int Count { get; set; }
-        public int Width { get; set; }
     }
 }

@@ -1,5 +1,5 @@
 // Part of the ReoGrid stand-in: cell and range positions. ReoGridPos is the older name of
-// CellPosition; both are held and convert into each other.
+// CellPosition; both are held and it converts into CellPosition.
 namespace unvell.ReoGrid
 {
     public struct CellPosition
@@ -28,11 +28,6 @@ namespace unvell.ReoGrid
         public static implicit operator CellPosition(ReoGridPos pos)
         {
             return new CellPosition(pos.Row, pos.Col);
-        }
-
-        public static implicit operator ReoGridPos(CellPosition pos)
-        {
-            return new ReoGridPos(pos.Row, pos.Col);
         }
     }
 

@@ -71,18 +71,6 @@ namespace unvell.ReoGrid
         public bool Bold { get; set; }
         public ReoGridHorAlign HAlign { get; set; }
         public TextWrapMode TextWrapMode { get; set; }
-
-        /// <summary>Copies onto this style the fields that the other's flag names.</summary>
-        internal void Merge(WorksheetRangeStyle other)
-        {
-            Flag |= other.Flag;
-            if (other.Flag.HasFlag(PlainStyleFlag.BackColor)) BackColor = other.BackColor;
-            if (other.Flag.HasFlag(PlainStyleFlag.TextColor)) TextColor = other.TextColor;
-            if (other.Flag.HasFlag(PlainStyleFlag.FontName)) FontName = other.FontName;
-            if (other.Flag.HasFlag(PlainStyleFlag.FontStyleBold)) Bold = other.Bold;
-            if (other.Flag.HasFlag(PlainStyleFlag.HorizontalAlign)) HAlign = other.HAlign;
-            if (other.Flag.HasFlag(PlainStyleFlag.TextWrapMode)) TextWrapMode = other.TextWrapMode;
-        }
     }
 
     [Flags]

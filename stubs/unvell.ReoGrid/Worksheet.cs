@@ -1,6 +1,6 @@
 // Stand-in for the ReoGrid spreadsheet control (a renderer not served here): it keeps the cell data,
-// sizes, styles, borders, formats and settings the pages set, so they can be read back. It neither
-// draws nor takes input, so no edit, paste or mouse event is ever raised.
+// counts and sizes the pages set, so they can be read back; styles, borders, formats and settings are
+// taken and not kept. It neither draws nor takes input, so no edit, paste or mouse event is ever raised.
 using System;
 using System.Collections.Generic;
 using unvell.ReoGrid.CellTypes;
@@ -11,8 +11,6 @@ namespace unvell.ReoGrid
 {
     public class ReoGridControl : System.Windows.Forms.Control
     {
-        private WorkbookSettings settings;
-
         public Worksheet CurrentWorksheet { get; } = new Worksheet();
 
         public System.Windows.Forms.ContextMenuStrip LeadHeaderContextMenuStrip { get; set; }
@@ -24,17 +22,10 @@ namespace unvell.ReoGrid
 
         public void SetSettings(WorkbookSettings setting, bool value)
         {
-            settings = value ? settings | setting : settings & ~setting;
         }
 
         public void DisableSettings(WorkbookSettings setting)
         {
-            SetSettings(setting, false);
-        }
-
-        public bool HasSettings(WorkbookSettings setting)
-        {
-            return (settings & setting) == setting;
         }
 
         public void Undo()
@@ -63,10 +54,6 @@ namespace unvell.ReoGrid
         public string DisplayText => Data?.ToString() ?? "";
         public string Formula { get; set; }
         public bool IsReadOnly { get; set; }
-        public CellBody Body { get; internal set; }
-        public WorksheetRangeStyle Style { get; } = new WorksheetRangeStyle();
-        public CellDataFormatFlag DataFormat { get; internal set; }
-        public object DataFormatArgs { get; internal set; }
     }
 
     public class ColumnHeader
@@ -116,7 +103,6 @@ namespace unvell.ReoGrid
     public class Worksheet
     {
         private readonly Dictionary<CellPosition, Cell> cells = new Dictionary<CellPosition, Cell>();
-        private WorksheetSettings settings;
 
         public Worksheet()
         {
@@ -131,9 +117,6 @@ namespace unvell.ReoGrid
         public RangePosition SelectionRange { get; set; }
         public SelectionForwardDirection SelectionForwardDirection { get; set; }
         public float ScaleFactor { get; set; } = 1;
-        public CellPosition FreezePos { get; private set; }
-        public List<RangePosition> MergedRanges { get; } = new List<RangePosition>();
-        public List<Tuple<RangePosition, BorderPositions, RangeBorderStyle>> Borders { get; } = new List<Tuple<RangePosition, BorderPositions, RangeBorderStyle>>();
 
         public event EventHandler<CellAfterEditEventArgs> AfterCellEdit;
         public event EventHandler<RangeEventArgs> AfterPaste;
@@ -149,9 +132,6 @@ namespace unvell.ReoGrid
         public void Reset()
         {
             cells.Clear();
-            settings = 0;
-            MergedRanges.Clear();
-            Borders.Clear();
             FocusPos = default(CellPosition);
             SetRows(200);
             SetCols(100);
@@ -165,12 +145,9 @@ namespace unvell.ReoGrid
                 Cell cell = CreateCell(row, col);
                 var body = value as CellBody;
                 if (body == null)
-                {
                     cell.Data = value;
-                    return;
-                }
-                cell.Body = body;
-                body.Attach(cell);
+                else
+                    body.Attach(cell);
             }
         }
 
@@ -259,51 +236,34 @@ namespace unvell.ReoGrid
 
         public void SetRangeStyles(int row, int col, int rows, int cols, WorksheetRangeStyle style)
         {
-            ForEachCell(new RangePosition(row, col, rows, cols), cell => cell.Style.Merge(style));
         }
 
         public void SetRangeBorders(int row, int col, int rows, int cols, BorderPositions positions, RangeBorderStyle style)
         {
-            Borders.Add(Tuple.Create(new RangePosition(row, col, rows, cols), positions, style));
         }
 
         public void SetRangeDataFormat(int row, int col, int rows, int cols, CellDataFormatFlag format, object args)
         {
-            SetRangeDataFormat(new RangePosition(row, col, rows, cols), format, args);
         }
 
         public void SetRangeDataFormat(RangePosition range, CellDataFormatFlag format, object args)
         {
-            ForEachCell(range, cell =>
-            {
-                cell.DataFormat = format;
-                cell.DataFormatArgs = args;
-            });
         }
 
         public void SetSettings(WorksheetSettings setting, bool value)
         {
-            settings = value ? settings | setting : settings & ~setting;
         }
 
         public void EnableSettings(WorksheetSettings setting)
         {
-            SetSettings(setting, true);
-        }
-
-        public bool HasSettings(WorksheetSettings setting)
-        {
-            return (settings & setting) == setting;
         }
 
         public void FreezeToCell(int row, int col, FreezeArea area)
         {
-            FreezePos = new CellPosition(row, col);
         }
 
         public void MergeRange(int row, int col, int rows, int cols)
         {
-            MergedRanges.Add(new RangePosition(row, col, rows, cols));
         }
 
         /// <summary>Nothing to scroll: the stand-in shows no view.</summary>
