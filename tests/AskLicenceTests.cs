@@ -9,11 +9,13 @@ using GestionLangues;
 using Xunit;
 
 // Drives the dialog through its controls, behind the licence server's stand-in, which refuses. The
-// application data (Mono's XDG_CONFIG_HOME) is a temporary folder, so the user's own files are untouched.
+// application data (Mono's XDG_CONFIG_HOME) is a temporary folder, so the user's own files are untouched;
+// the test host's configuration file, which the dialog writes, is put back as it was.
 public class AskLicenceTests : IDisposable
 {
     private readonly string appData = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     private readonly string appDataUser = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+    private readonly string configuration = File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
     private readonly EllipseProtect protect;
     private askLicence dialog;
 
@@ -30,6 +32,7 @@ public class AskLicenceTests : IDisposable
         dialog?.Dispose();
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appDataUser);
         Directory.Delete(appData, true);
+        File.WriteAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, configuration);
     }
 
     private askLicence Ouvrir()

@@ -55,6 +55,14 @@ public class PilotageTests
         Assert.Equal(0, p.Get_correcteur("C2").Correction);
         Assert.Equal(0.2, p.Get_correcteur("C1").Correction, 9);
         Assert.Equal(-0.3, p.Get_cote("B").Get_ecart_apres_correction(), 9);
+
+        // the re-solve keeps the origin corrector's first-pass share
+        p.Get_correcteur("C2").Correction_min = 0;
+        p.Get_correcteur("C2").Origine = true;
+        p.Get_correcteur("C1").Correction_min = 0.3;
+        p.Update_ecart();
+        Assert.Equal(0, p.Get_correcteur("C1").Correction);
+        Assert.Equal((0.5 * 0.2 + 1 * -0.15) / (0.5 * 0.5 + 1 * 1), p.Get_correcteur("C2").Correction, 9);
     }
 
     [Fact]
@@ -115,6 +123,7 @@ public class PilotageTests
         Cote a = p.Get_cote("A"), b = p.Get_cote("B"), c = p.Get_cote("C");
         p.Set_import_coefficent(a, 1, 2);
         p.Set_import_coefficent(b, 2, 0);
+        p.Set_import_coefficent(c, 0, 0);
         string file = Path.GetTempFileName();
         File.WriteAllText(file, "nom;x;valeur\nA;1;12.5\n7.25;x\n");
 
@@ -125,7 +134,6 @@ public class PilotageTests
         Assert.Equal(7.25, b.mesure.Get_valeur(0));
         Assert.Equal(0, c.Get_nb_mesure_valide());
         Assert.Equal("C2", p.Get_import_coefficent_address(a));
-        Assert.Equal("", p.Get_import_coefficent_address(c));
 
         p.Import_file(file);
         Assert.Equal(2, a.Get_nb_mesure_valide());
@@ -138,6 +146,7 @@ public class PilotageTests
         Pilotage p = Deux_cotes_deux_correcteurs();
         p.nom = "essai";
         p.filtrage_beta = true;
+        p.correction_origine = false;
         Correcteur c2 = p.Get_correcteur("C2");
         c2.Origine = true;
         c2.Description = "tour";
@@ -158,6 +167,7 @@ public class PilotageTests
 
         Assert.Equal("essai", q.nom);
         Assert.True(q.filtrage_beta);
+        Assert.False(q.correction_origine);
         Assert.Equal(new[] { "A", "B" }, q.Get_all_cote().Select(c => c.Nom));
         Assert.Equal(2, q.Get_cote("B").It);
         Assert.Equal(20, q.Get_cote("B").Cible);
@@ -234,20 +244,69 @@ public class PilotageTests
         p.Add_cote("B");
         p.Add_cote("C");
         var ctx = new Contexte("x");
+        p.Add_contexte_empty(ctx);
         ctx.Add_cote(p.Get_cote("C"), p);
         ctx.Add_cote(p.Get_cote("A"), p);
         ctx.Add_cote(p.Get_cote("A"), p);
         ctx.Add_cote(null, p);
         Assert.Equal(new[] { "A", "C" }, ctx.get_all_cote().Select(c => c.Nom));
 
-        ctx.Monter_cote(p.Get_cote("A"));
-        ctx.Descendre_cote(p.Get_cote("A"));
+        p.Monter_cote_atIndex(2);
+        Assert.Equal(new[] { "A", "C" }, ctx.get_all_cote().Select(c => c.Nom));
+        p.Monter_cote_atIndex(1);
         Assert.Equal(new[] { "C", "A" }, ctx.get_all_cote().Select(c => c.Nom));
+        p.Descendre_cote_atIndex(0);
+        Assert.Equal(new[] { "A", "C" }, ctx.get_all_cote().Select(c => c.Nom));
 
         ctx.Update_import_coefficent(p.Get_cote("A"), 0, 25);
         Assert.Equal("Z1", ctx.Get_import_coefficent_address(p.Get_cote("A")));
+        Assert.Equal("", ctx.Get_import_coefficent_address(p.Get_cote("C")));
         ctx.Clear();
         Assert.Empty(ctx.get_all_cote());
         Assert.Equal("x", ctx.ToString());
+    }
+
+    // The pages' "-" buttons remove the last cote or corrector.
+    [Fact]
+    public void Removing_the_last_corrector_or_cote_takes_it_out_of_the_contexts_and_the_matrix()
+    {
+        var p = new Pilotage();
+        p.Add_cote("A");
+        p.Add_cote("B");
+        p.Add_correcteur("K1");
+        p.Add_correcteur("K3");
+        p.UpdateMatriceValue(0, 0, 1, "");
+        p.UpdateMatriceValue(1, 0, 1, "");
+        p.UpdateMatriceValue(1, 1, 1, "");
+        p.Get_cote("A").Update_mesure(0, -0.2);
+        p.Get_cote("B").Update_mesure(0, -0.1);
+
+        p.Delete_correcteur();
+        p.Update_ecart();
+
+        Assert.Equal(new[] { "K1" }, p.Get_contexte_correcteur().Select(c => c.Nom));
+        Assert.Equal(0.15, p.Get_correcteur("K1").Correction, 9);
+        p.Delete_cote();
+        Assert.Equal(new[] { "A" }, p.Get_contexte_cote().Select(c => c.Nom));
+        Assert.Single(p.matrice_list);
+    }
+
+    // The matrix page: header colours and typed coefficients.
+    [Fact]
+    public void Correctors_are_classed_against_the_context_and_a_typed_value_replaces_the_formula()
+    {
+        Pilotage p = Deux_cotes_deux_correcteurs();
+        Assert.Equal(Cause_erreur.correcteur_OK, p.Correcteur_sans_valeur(p.Get_correcteur("C1")));
+        p.Add_correcteur("C3");
+        Assert.Equal(Cause_erreur.correcteur_vide, p.Correcteur_sans_valeur(p.Get_correcteur("C3")));
+        p.UpdateMatrice(p.Get_cote("A"), p.Get_correcteur("C3"), 2, "=1+1");
+        Assert.Equal(Cause_erreur.trop_correcteurs, p.Correcteur_sans_valeur(p.Get_correcteur("C3")));
+
+        p.Delete_correcteur(p.Get_correcteur("C2"));
+        Assert.Equal(Cause_erreur.correcteur_colineaire, p.Correcteur_sans_valeur(p.Get_correcteur("C3")));
+
+        p.UpdateMatrice(p.Get_cote("A"), p.Get_correcteur("C3"), 5, "");
+        Assert.Equal("", p.Get_matrice_formula(p.Get_cote("A"), p.Get_correcteur("C3")));
+        Assert.Equal(5, p.Get_matrice_value(p.Get_cote("A"), p.Get_correcteur("C3")));
     }
 }

@@ -71,17 +71,12 @@ namespace pilotage_inertiel
     }
 
     /// <summary>
-    /// Déplace l'élément d'une place (sens -1 : vers le haut) ; rien aux extrémités.
+    /// Remet la liste dans l'ordre de la liste globale du pilotage, après un déplacement dans
+    /// celle-ci.
     /// </summary>
-    private static void Deplacer<T>(List<T> list, T element, int sens)
+    private static void Ordonner<T>(List<T> local, List<T> global)
     {
-      int index = list.IndexOf(element);
-      if (index < 0 || index + sens < 0 || index + sens >= list.Count)
-      {
-        return;
-      }
-      list.RemoveAt(index);
-      list.Insert(index + sens, element);
+      local.Sort((a, b) => global.IndexOf(a).CompareTo(global.IndexOf(b)));
     }
 
     #region cotes
@@ -131,14 +126,14 @@ namespace pilotage_inertiel
       this.import_coefficient.Clear();
     }
 
-    public void Monter_cote(Cote cote)
+    public void Monter_cote(Cote cote, Pilotage pilotage)
     {
-      Deplacer(this.cote_list, cote, -1);
+      Ordonner(this.cote_list, pilotage.Get_all_cote());
     }
 
-    public void Descendre_cote(Cote cote)
+    public void Descendre_cote(Cote cote, Pilotage pilotage)
     {
-      Deplacer(this.cote_list, cote, 1);
+      Ordonner(this.cote_list, pilotage.Get_all_cote());
     }
 
     #endregion
@@ -178,14 +173,14 @@ namespace pilotage_inertiel
       this.correcteur_list.Clear();
     }
 
-    public void Monter_correcteur(Correcteur correcteur)
+    public void Monter_correcteur(Correcteur correcteur, Pilotage pilotage)
     {
-      Deplacer(this.correcteur_list, correcteur, -1);
+      Ordonner(this.correcteur_list, pilotage.Get_all_correcteur());
     }
 
-    public void Descendre_correcteur(Correcteur correcteur)
+    public void Descendre_correcteur(Correcteur correcteur, Pilotage pilotage)
     {
-      Deplacer(this.correcteur_list, correcteur, 1);
+      Ordonner(this.correcteur_list, pilotage.Get_all_correcteur());
     }
 
     #endregion

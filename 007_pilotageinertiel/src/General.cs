@@ -718,10 +718,7 @@ namespace pilotage_inertiel
                                 // CO, ligne de configuration globale correction origine.
                                 case "CO":
                                     values = line.Split(';');
-                                    if (values[2] == "True")
-                                    {
-                                        pilotage.correction_origine = true;
-                                    }
+                                    pilotage.correction_origine = values[2] == "True";
                                     break;
 
                                 // SPC, ligne de configuration globale supprimer petite correction.

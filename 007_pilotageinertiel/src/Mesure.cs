@@ -48,8 +48,17 @@ namespace pilotage_inertiel
       return this.valeurs[i].Get_value();
     }
 
+    /// <summary>
+    /// double.MaxValue, que PointVirgule rend pour un texte qui n'est pas un nombre, rend la case
+    /// invalide.
+    /// </summary>
     public void Update_value(int i, double value)
     {
+      if (value == double.MaxValue)
+      {
+        this.valeurs[i].Set_not_valid();
+        return;
+      }
       this.valeurs[i].Set_value(value);
     }
 

@@ -696,8 +696,7 @@ namespace pilotage_inertiel
     }
 
     /// <summary>
-    /// Removes only from the global list; contexts and coefficients keep references to the removed
-    /// dimension.
+    /// Removes the last dimension as Delete_cote(Cote) does, from the contexts and coefficients too.
     /// </summary>
     public void Delete_cote()
     {
@@ -707,8 +706,7 @@ namespace pilotage_inertiel
       }
       if (this.cote_list.Count > 0)
       {
-        this.cote_list.RemoveAt(this.cote_list.Count - 1);
-        ReorderID();
+        this.Delete_cote(this.cote_list[this.cote_list.Count - 1]);
       }
     }
 
@@ -730,7 +728,7 @@ namespace pilotage_inertiel
         ModifierLigneMatrice(index, index - 1);
         foreach (Contexte contexte in this.contexte_list)
         {
-          contexte.Monter_cote(c);
+          contexte.Monter_cote(c, this);
         }
         ReorderID();
       }
@@ -750,7 +748,7 @@ namespace pilotage_inertiel
         ModifierLigneMatrice(index, index + 1);
         foreach (Contexte contexte in this.contexte_list)
         {
-          contexte.Descendre_cote(c);
+          contexte.Descendre_cote(c, this);
         }
         ReorderID();
       }
@@ -770,7 +768,7 @@ namespace pilotage_inertiel
         ModifierColonneMatrice(index, index - 1);
         foreach (Contexte contexte in this.contexte_list)
         {
-          contexte.Monter_correcteur(c);
+          contexte.Monter_correcteur(c, this);
         }
         ReorderID();
       }
@@ -790,7 +788,7 @@ namespace pilotage_inertiel
         ModifierColonneMatrice(index, index + 1);
         foreach (Contexte contexte in this.contexte_list)
         {
-          contexte.Descendre_correcteur(c);
+          contexte.Descendre_correcteur(c, this);
         }
         ReorderID();
       }
@@ -810,12 +808,11 @@ namespace pilotage_inertiel
     }
 
     /// <summary>
-    /// Classifies a corrector for the UI. cote_local is never filled, so once the corrector has a
-    /// coefficient the result is always cote_local_vide.
+    /// Classifies a corrector for the UI, against the current context's dimensions.
     /// </summary>
     public Cause_erreur Correcteur_sans_valeur(Correcteur corr, bool origine)
     {
-      List<Cote> cote_local = new List<Cote>();
+      List<Cote> cote_local = Get_contexte_cote();
 
       List<Correcteur> correcteur_local = new List<Correcteur>();
 
@@ -1046,7 +1043,7 @@ namespace pilotage_inertiel
     }
 
     /// <summary>
-    /// Like Delete_cote(), this leaves the corrector in contexts and in matrice_list.
+    /// Like Delete_cote(), this removes the last corrector from contexts and matrice_list too.
     /// </summary>
     public void Delete_correcteur()
     {
@@ -1056,8 +1053,7 @@ namespace pilotage_inertiel
       }
       if (this.correcteur_list.Count > 0)
       {
-        this.correcteur_list.RemoveAt(this.correcteur_list.Count - 1);
-        ReorderID();
+        this.Delete_correcteur(this.correcteur_list[this.correcteur_list.Count - 1]);
       }
     }
 
@@ -1165,6 +1161,7 @@ namespace pilotage_inertiel
         if (cm.searching_coefficient(_cote, _corr))
         {
           cm.value = value;
+          cm.formula = formula;
           maj = true;
         }
       }
@@ -1687,9 +1684,9 @@ namespace pilotage_inertiel
             if (supprimer_petite_correction == true)
             {
               c.Correction = 0;
-              // Removing from correcteur_local while iterating correcteur_list is allowed because
+              // Removing from _correcteur_local while iterating correcteur_list is allowed because
               // a different list is enumerated.
-              correcteur_local.Remove(c);
+              _correcteur_local.Remove(c);
               sc++;
             }
           }
@@ -1699,9 +1696,9 @@ namespace pilotage_inertiel
       // Relance du calcul si des petites corrections supprimer
       if (sc > 0)
       {
-        // Resolves without the dropped correctors so the others take over their share; the dropped
-        // ones keep Correction = 0 because they are no longer in the local list.
-        return this.Calculate_correcteur(cote_local, correcteur_local);
+        // Resolves with the correctors it was given, less the dropped ones, so the others take over
+        // their share; the dropped ones keep Correction = 0 because they are no longer in the list.
+        return this.Calculate_correcteur(cote_local, _correcteur_local);
       }
 
       this.Update_correction();
