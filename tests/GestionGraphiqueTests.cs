@@ -32,7 +32,7 @@ public class GestionGraphiqueTests
     }
 
     [Fact]
-    public void Valider_graphique_hides_only_the_series_holding_a_point_that_is_not_a_number()
+    public void Valider_graphique_hides_only_the_series_holding_an_invalid_point_and_takes_the_range_from_the_valid_ones()
     {
         var chart = new Chart();
         Series good = chart.Series.Add("good");
@@ -51,5 +51,14 @@ public class GestionGraphiqueTests
         Assert.Equal(5, gg.maximum);
         Assert.Equal(Color.Transparent, bad.Color);
         Assert.Equal(Color.Red, good.Color);
+
+        var axeX = new Chart();
+        Series premier = axeX.Series.Add("x");
+        premier.Points.AddXY(1E150, 1);
+        premier.Points.AddXY(4, 1);
+        premier.Points.AddXY(6, 1);
+        gg = GestionGraphique.Valider_graphique(axeX, true);
+        Assert.Equal(4, gg.minimum);
+        Assert.Equal(6, gg.maximum);
     }
 }

@@ -2,13 +2,14 @@ using System;
 using System.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
 using Histogramme2014;
+using Math_Stat_C;
 using Xunit;
 
 public class HistogrammeTests
 {
-    private static Histo_2014 Histo(double[] valeurs, Histo_2014.TCote type = Histo_2014.TCote.cible)
+    private static Histo_2014 Histo(double[] valeurs, Histo_2014.TCote type = Histo_2014.TCote.cible, Capabilite.type_distrib loi = Capabilite.type_distrib.Normale)
     {
-        var histo = new Histo_2014();
+        var histo = new Histo_2014(loi);
         histo.don[0].Nom = "X1";
         foreach (double v in valeurs)
             histo.don[0].Tableau.Add(v);
@@ -28,10 +29,17 @@ public class HistogrammeTests
     private static readonly double[] Cinquante = Enumerable.Range(1, 50)
         .Select(i => Math.Round(MathNet.Numerics.Distributions.Normal.InvCDF(10, 0.03, (i - 0.5) / 50), 3)).ToArray();
 
-    [Fact]
-    public void Affiche_draws_the_classes_the_fitted_law_and_the_mean()
+    // 50 values at the quantiles of a log-normal law shifted to 9.9
+    private static readonly double[] Lognormale = Enumerable.Range(1, 50)
+        .Select(i => Math.Round(9.9 + MathNet.Numerics.Distributions.LogNormal.InvCDF(-2.5, 0.4, (i - 0.5) / 50), 3)).ToArray();
+
+    [Theory]
+    [InlineData(Capabilite.type_distrib.Normale)]
+    [InlineData(Capabilite.type_distrib.log3)]
+    public void Affiche_draws_the_classes_the_fitted_law_and_the_mean(Capabilite.type_distrib loi)
     {
-        Chart chart = Chart(Histo(Cinquante));
+        double[] valeurs = loi == Capabilite.type_distrib.log3 ? Lognormale : Cinquante;
+        Chart chart = Chart(Histo(valeurs, loi: loi));
 
         Series classes = chart.Series["X1"];
         Assert.Equal(SeriesChartType.Column, classes.ChartType);
@@ -42,10 +50,10 @@ public class HistogrammeTests
         double aire = 0;
         for (int i = 1; i < courbe.Length; i++)
             aire += (courbe[i].XValue - courbe[i - 1].XValue) * (courbe[i].YValues[0] + courbe[i - 1].YValues[0]) / 2;
-        Assert.Equal(50 * largeur, aire, 1);
+        Assert.InRange(aire, 0.95 * 50 * largeur, 1.05 * 50 * largeur);
 
         Series moyenne = chart.Series["M0"];
-        Assert.All(moyenne.Points, p => Assert.Equal(Cinquante.Average(), p.XValue, 9));
+        Assert.All(moyenne.Points, p => Assert.Equal(valeurs.Average(), p.XValue, 9));
         Assert.True(chart.ChartAreas[0].AxisX.Minimum <= 9.9 && chart.ChartAreas[0].AxisX.Maximum >= 10.1);
     }
 

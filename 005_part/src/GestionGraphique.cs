@@ -250,10 +250,6 @@ public class GestionGraphique
                         gg.minimum = Math.Min(gg.minimum, dataPoint.XValue);
                         gg.maximum = Math.Max(gg.maximum, dataPoint.XValue);
                     }
-
-
-                    gg.minimum = Math.Min(gg.minimum, dataPoint.XValue);
-                    gg.maximum = Math.Max(gg.maximum, dataPoint.XValue);
                 }
                 else if(!Is_valid(dataPoint.YValues[0]))
                 {

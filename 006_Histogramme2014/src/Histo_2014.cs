@@ -462,7 +462,9 @@ namespace Histogramme2014
 										chart1.Series[serie].Points.DataBindXY(CX, CY);
 										break;
 									case type_distrib.log3:
-										surface = SD1[n].nb_valeur * SD1[n].Largeur;
+										// courbe_log3 takes the class width and scales to counts
+										// itself.
+										surface = SD1[n].Largeur;
 										CC.tableau_trace_courbe(surface);
 										CX = CC.CX;
 										CY = CC.CY;
