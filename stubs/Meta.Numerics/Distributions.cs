@@ -8,10 +8,12 @@ namespace Meta.Numerics.Statistics.Distributions
     public abstract class ContinuousDistribution
     {
         private readonly IContinuousDistribution loi;
+        private readonly Func<double, double> inverse;
 
-        protected ContinuousDistribution(IContinuousDistribution loi)
+        protected ContinuousDistribution(IContinuousDistribution loi, Func<double, double> inverse)
         {
             this.loi = loi;
+            this.inverse = inverse;
         }
 
         public double LeftProbability(double x) => loi.CumulativeDistribution(x);
@@ -20,13 +22,11 @@ namespace Meta.Numerics.Statistics.Distributions
 
         public double ProbabilityDensity(double x) => loi.Density(x);
 
-        public abstract double InverseLeftProbability(double p);
+        public double InverseLeftProbability(double p) => inverse(p);
     }
 
     public class NormalDistribution : ContinuousDistribution
     {
-        private readonly Normal loi;
-
         public NormalDistribution() : this(0, 1)
         {
         }
@@ -35,77 +35,53 @@ namespace Meta.Numerics.Statistics.Distributions
         {
         }
 
-        private NormalDistribution(Normal loi) : base(loi)
+        private NormalDistribution(Normal loi) : base(loi, loi.InverseCumulativeDistribution)
         {
-            this.loi = loi;
         }
-
-        public override double InverseLeftProbability(double p) => loi.InverseCumulativeDistribution(p);
     }
 
     public class ChiSquaredDistribution : ContinuousDistribution
     {
-        private readonly ChiSquared loi;
-
         public ChiSquaredDistribution(int nu) : this(new ChiSquared(nu))
         {
         }
 
-        private ChiSquaredDistribution(ChiSquared loi) : base(loi)
+        private ChiSquaredDistribution(ChiSquared loi) : base(loi, loi.InverseCumulativeDistribution)
         {
-            this.loi = loi;
         }
-
-        public override double InverseLeftProbability(double p) => loi.InverseCumulativeDistribution(p);
     }
 
     public class StudentDistribution : ContinuousDistribution
     {
-        private readonly StudentT loi;
-
         public StudentDistribution(double nu) : this(new StudentT(0, 1, nu))
         {
         }
 
-        private StudentDistribution(StudentT loi) : base(loi)
+        private StudentDistribution(StudentT loi) : base(loi, loi.InverseCumulativeDistribution)
         {
-            this.loi = loi;
         }
-
-        public override double InverseLeftProbability(double p) => loi.InverseCumulativeDistribution(p);
 
         public double InverseRightProbability(double q) => InverseLeftProbability(1.0 - q);
     }
 
-    /// <summary>Weibull law, built from (scale, shape) in that order.</summary>
+    /// <summary>Weibull law, built from (scale, shape) in that order; x = scale · (−ln(1 − p))^(1/shape).</summary>
     public class WeibullDistribution : ContinuousDistribution
     {
-        private readonly double scale, shape;
-
-        public WeibullDistribution(double scale, double shape) : base(new Weibull(shape, scale))
+        public WeibullDistribution(double scale, double shape)
+            : base(new Weibull(shape, scale), p => scale * Math.Pow(-Math.Log(1.0 - p), 1.0 / shape))
         {
-            this.scale = scale;
-            this.shape = shape;
         }
-
-        /// <summary>x = scale · (−ln(1 − p))^(1/shape).</summary>
-        public override double InverseLeftProbability(double p) => scale * Math.Pow(-Math.Log(1.0 - p), 1.0 / shape);
     }
 
     public class RayleighDistribution : ContinuousDistribution
     {
-        private readonly Rayleigh loi;
-
         public RayleighDistribution(double scale) : this(new Rayleigh(scale))
         {
         }
 
-        private RayleighDistribution(Rayleigh loi) : base(loi)
+        private RayleighDistribution(Rayleigh loi) : base(loi, loi.InverseCumulativeDistribution)
         {
-            this.loi = loi;
         }
-
-        public override double InverseLeftProbability(double p) => loi.InverseCumulativeDistribution(p);
     }
 
     public class WeibullFitResult
