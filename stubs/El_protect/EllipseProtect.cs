@@ -20,12 +20,14 @@ namespace El_protect
         /// <summary>The licence server: the application setting "ServerAddress", else this machine.</summary>
         public static string APIPrefixAddress = ConfigurationManager.AppSettings["ServerAddress"] ?? "http://localhost/";
 
-        /// <summary>The library keeps auths.xml, with an Auths root, in the user's application data: an empty one is made when absent.</summary>
+        /// <summary>The credentials file, with an Auths root, in the user's application data.</summary>
+        private static string FichierAuths => Application.UserAppDataPath + "/auths.xml";
+
+        /// <summary>The library keeps auths.xml in place: an empty one is made when absent.</summary>
         public EllipseProtect()
         {
-            string auths = Application.UserAppDataPath + "/auths.xml";
-            if (!File.Exists(auths))
-                new XElement("Auths").Save(auths);
+            if (!File.Exists(FichierAuths))
+                new XElement("Auths").Save(FichierAuths);
         }
 
         public LicenceInfo GetLicenceInfo()
@@ -94,7 +96,7 @@ namespace El_protect
                 new XElement("Auths",
                     new XElement("User", user),
                     new XElement("Password", Crypt.EncryptString(password)),
-                    new XElement("ServerAddress", server)).Save(Application.UserAppDataPath + "/auths.xml");
+                    new XElement("ServerAddress", server)).Save(FichierAuths);
                 return true;
             }
             catch (Exception)
