@@ -24,11 +24,8 @@ namespace pilotage_inertiel
       this.id = _id;
     }
 
-    public M_CT(List<double> _value_list, String _contexte, int _id)
+    public M_CT(List<double> _value_list, String _contexte, int _id) : this(_value_list, default(DateTime), _contexte, _id)
     {
-      this.value_list = _value_list;
-      this.contexte = _contexte;
-      this.id = _id;
     }
   }
 }
