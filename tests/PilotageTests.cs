@@ -131,6 +131,7 @@ public class PilotageTests
 
         Assert.Equal(3, tableau.Count);
         Assert.Equal(12.5, a.mesure.Get_valeur(0));
+        Assert.Equal(12.5.ToString(), new Valeur(12.5).ToString());
         Assert.Equal(7.25, b.mesure.Get_valeur(0));
         Assert.Equal(0, c.Get_nb_mesure_valide());
         Assert.Equal("C2", p.Get_import_coefficent_address(a));
@@ -190,6 +191,12 @@ public class PilotageTests
         Assert.Equal(new List<double> { 9.8 }, h.value_list);
         Assert.Equal(q.controle_historique[0].id, h.id);
         Assert.Equal("C_0", h.contexte);
+
+        // a shorter header is read; a cote keeps the id it was saved with, which its history lines refer to
+        File.WriteAllText(file, "ENTETE;;True;False;False;;a.xls;b.csv;4;piece\nX;;D;1;1;type1;2;;;0.33;5\nXHNID;;5;1;C_0;7.5;1\n");
+        General.ReadFile(file, q);
+        Assert.Equal("b.csv", q.export_csv_file);
+        Assert.Equal(new List<double> { 7.5 }, q.Get_cote("D").Get_historique().Single().value_list);
     }
 
     [Fact]

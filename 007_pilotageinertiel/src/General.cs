@@ -329,7 +329,7 @@ namespace pilotage_inertiel
                                         if (pilotage.precision_format > 10)
                                             pilotage.precision_format = 4;
                                     }
-                                    if (values.Count() > 9)
+                                    if (values.Count() > 13)
                                     {
                                         pilotage.export_piece = values[9];
                                         pilotage.export_Machine = values[10];
@@ -404,7 +404,7 @@ namespace pilotage_inertiel
                                         pilotage.Add_cote(cote);
                                         if (values.Count() > 10)
                                             cote.Filtre_beta = PointVirgule(values[9]);
-                                        if (values.Count() > 11)
+                                        if (values.Count() > 10)
                                         {
                                             bool parse = int.TryParse(values[10], out int id);
                                             if (parse)
@@ -621,7 +621,7 @@ namespace pilotage_inertiel
                                         string warning = "";
                                         if (list.Length > 1)
                                             warning = list[1];
-                                        pilotage.UpdateMatriceValue(line_number, i, PointVirgule(values[i + 2]),warning);
+                                        pilotage.UpdateMatriceValue(line_number, i, PointVirgule(list[0]),warning);
                                     }
                                     line_number++;
                                     break;

@@ -644,8 +644,8 @@ namespace pilotage_inertiel
     }
 
     /// <summary>
-    /// Creates and selects a context when none is current, even if the pilot is locked, in which
-    /// case Add_contexte adds nothing and current stays null.
+    /// Creates and selects a context when none is current; if the pilot is locked, Add_contexte adds
+    /// nothing, current stays null and the dimension is taken from the global list.
     /// </summary>
     public Cote Get_contexte_cote(int i)
     {
@@ -654,9 +654,9 @@ namespace pilotage_inertiel
         this.Add_contexte();
         this.current_contexte = Get_contexte(0);
       }
-      if (i > -1 & i < this.current_contexte.get_all_cote().Count)
+      if (i > -1 & i < this.Get_contexte_cote().Count)
       {
-        return this.current_contexte.Get_cote(i);
+        return this.Get_contexte_cote()[i];
       }
       return null;
     }

@@ -7,7 +7,7 @@ namespace pilotage_inertiel
         public string valueString { get
             {
                 if (valid)
-                    return "333"+value.ToString();
+                    return value.ToString();
                 return "";
             }
             set {
