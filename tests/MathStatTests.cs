@@ -87,6 +87,25 @@ public class MathStatTests
     }
 
     [Fact]
+    public void Capabilite_searches_the_weibull3_shift_and_keeps_one_sided_and_constant_cases_bounded()
+    {
+        // Weibull(scale 2, shape 3) quantiles shifted by -1: the search starts at min - 2 s and
+        // climbs toward the minimum, even though both are negative
+        List<double> w = Enumerable.Range(1, 50).Select(i => 2 * Math.Pow(-Math.Log(1 - (i - 0.5) / 50), 1 / 3.0) - 1).ToList();
+        var c = new Capabilite(w, Capabilite.type_distrib.Weibull3, 3, -0.9, Capabilite.TCote.cible);
+        Assert.InRange(c.parametre_loi[2], -1.2, w.Min());
+
+        // a lower limit under the log-normal threshold leaves nothing out of tolerance
+        double[] skew = { 0.1, 0.1, 0.2, 0.2, 0.3, 0.4, 0.5, 0.7, 0.9, 1.2, 1.6, 2.2, 3.0, 4.5, 7.0 };
+        var l = new Capabilite(skew.ToList(), Capabilite.type_distrib.log3, double.MaxValue, -1, Capabilite.TCote.Min);
+        Assert.Equal(0, l.p_H_Min);
+
+        // equal values all under the lower limit: the kernel puts the whole mass there
+        var k = new Capabilite(new List<double> { 10, 10, 10, 10, 10 }, Capabilite.type_distrib.Noyaux, 10.8, 10.2, Capabilite.TCote.cible);
+        Assert.Equal(1, k.p_H_Min);
+    }
+
+    [Fact]
     public void GetDistribAllowed_drops_the_laws_of_positive_values_for_negative_data()
     {
         List<string> all = Capabilite.GetDistribAllowed(new Sample(new[] { 1.0 }));
@@ -110,6 +129,9 @@ public class MathStatTests
         Assert.Equal(new[] { 0.05, 0.1, 0.05, 0.1 }, l.p_laney);
         Assert.All(l.LSC_laney, v => Assert.Equal(0.199356455344, v, 9));
         Assert.All(l.LIC_laney, v => Assert.Equal(0, v));
+
+        // no defect at all: pb stays at its floor of 0.001 defects
+        Assert.Equal(0.001 / 300, new Laney(new List<int> { 100, 100, 100 }, new List<int> { 0, 0, 0 }).pb, 12);
     }
 
     [Fact]
@@ -120,15 +142,25 @@ public class MathStatTests
         Estimation_robuste.methodeAlgoA();
         Assert.Equal(10.027670111400804, Estimation_robuste.moyenne, 6);
         Assert.Equal(0.1106804456032117, Estimation_robuste.sigma, 6);
+        // here the last digits alternate from pass to pass instead of settling
+        Estimation_robuste.datas = new[] { 10.174, 10.088, 10.288, 10.035, 11.385, 10.113, 11.014 };
+        Estimation_robuste.methodeAlgoA();
+        Assert.Equal(10.429075589475982, Estimation_robuste.moyenne, 6);
 
         // Hampel from the mean and sd of the data that Grubbs keeps (10.56 is out)
         Estimation_robuste.datas = new[] { 9.8, 10.1, 10.0, 9.9, 10.2, 10.05, 9.95, 10.15, 9.85, 10.56 };
         Estimation_robuste.Qhampel();
         Assert.Equal(10.007198058123016, Estimation_robuste.moyenne, 6);
+        Estimation_robuste.datas = new[] { 10.0, 10.0, 10.0, 10.0 };
+        Estimation_robuste.Qhampel();
+        Assert.Equal(10, Estimation_robuste.moyenne);
 
         // 10 moving ranges, the two around 12.0 are dropped, Hampel mean 0.213188 / 1.17348
         double s = Estimation_robuste.sigma_CT_robuste(new List<double> { 10.0, 10.2, 9.9, 10.1, 10.3, 9.8, 10.0, 10.1, 12.0, 10.0, 9.9 });
         Assert.Equal(0.18253366460670048, s, 6);
+        // equal values give no range; two values a single range, divided by 1.41421
+        Assert.Equal(0, Estimation_robuste.sigma_CT_robuste(new List<double> { 10, 10, 10, 10 }));
+        Assert.Equal(0.2 / 1.41421, Estimation_robuste.sigma_CT_robuste(new List<double> { 10.0, 10.2 }), 9);
     }
 
     [Fact]
@@ -168,6 +200,14 @@ public class MathStatTests
         Assert.True(new Histogramme(Normal30()).chi2());
         var bimodal = Enumerable.Repeat(1.0, 20).Concat(Enumerable.Repeat(5.0, 20)).Concat(new[] { 3.0, 2.0, 4.0 }).ToList();
         Assert.False(new Histogramme(bimodal).chi2());
+        // four classes, the sparse end ones merged: three classes left test nothing
+        Assert.True(new Histogramme(new List<double> { 0, 0, 0, 1, 1, 1, 1, 3 }).chi2());
+
+        // each three-parameter log-normal fit keeps its own shift
+        var first = new Function_stat.lognormal_3P(new Sample(skew));
+        double t = first.transforme(5);
+        new Function_stat.lognormal_3P(new Sample(Normal30()));
+        Assert.Equal(t, first.transforme(5));
     }
 
     [Fact]
@@ -186,6 +226,11 @@ public class MathStatTests
         Accord.DoubleRange band = r.Intervalle_de_confiance(3.5);
         Assert.Equal(6.729908935600812, band.Min, 6);
         Assert.Equal(7.300091064399189, band.Max, 6);
+
+        // through the origin: slope Σxy/Σx², its error √(SSE/(n-1)/Σx²)
+        var o = new Function_stat.Corrélation(x, y, false);
+        Assert.Equal(110.2 / 55, o.slope, 9);
+        Assert.Equal(0.022286637585693218, o.sigmaSlope, 9);
 
         var m = new Function_stat.Corrélation_multiple(new double[,] { { 1, 2.1, 5 }, { 2, 3.9, 4 }, { 3, 6.2, 3 }, { 4, 7.8, 2 }, { 5, 10.1, 1 } });
         Assert.Equal(Math.Sqrt(0.997305328900977), m.R[0, 1], 9);
@@ -214,6 +259,9 @@ public class MathStatTests
         Assert.Equal(double.MaxValue, function_generales.PointVirgule("abc"));
         Assert.Equal("0.0000", function_generales.format_adapté(12.3, 0.0015));
         Assert.Equal("0.00", function_generales.format_adapté(12.3, 0.5));
+        Assert.Equal(1.24, function_generales.arrondiSup(1.231, 2), 9);
+        Assert.Equal(-1.24, function_generales.arrondiInf(-1.231, 2), 9);
+        Assert.Equal(new double[,] { { 2, 1 } }, function_generales.tri_tableau_croissant(new double[,] { { 2, 1 } }, 0));
 
         Assert.Equal(new int[,] { { 1, 1 }, { 1, 2 }, { 1, 3 }, { 2, 1 }, { 2, 2 }, { 2, 3 } }, function_generales.plan_complet(2, new List<int> { 2, 3 }));
     }

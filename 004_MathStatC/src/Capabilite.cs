@@ -380,13 +380,13 @@ namespace Math_Stat_C
                 parametre_loi[0] = resFit.Scale.Value;
                 p_value = resFit.GoodnessOfFit.Probability;
                 // pold is the gain in p-value over the previous fit; the loop stops once it turns
-                // negative or the shift reaches the minimum's magnitude.
+                // negative or the shift reaches the minimum.
                 pold = resFit.GoodnessOfFit.Probability - pnew;
                 pnew = resFit.GoodnessOfFit.Probability;
                 //On incrémente le paramètre à chaque fois. Tant que la p-value augmente, on continue.
                 parametre_loi[2] = parametre_loi[2] + increment;
             }//Tant que la p-value augmente ET que le paramètre de décalage est inférieur à la valeur min de l'intervalle
-            while ((pold >= 0) & (Math.Abs(parametre_loi[2]) < Math.Abs(mini)));
+            while ((pold >= 0) & (parametre_loi[2] < mini));
                 // The reported p-value is that of the last fit, while the shift is stepped back
                 // one increment.
                 p_value = pnew;
@@ -544,8 +544,8 @@ namespace Math_Stat_C
                 add_Henry(d, F);
                 i++;
             }
-            ZtheoMax = temp.Max();
-            ZtheoMin = temp.Min();
+            ZtheoMax = temp2.Max();
+            ZtheoMin = temp2.Min();
             ZrealMax = temp.Max();
             ZrealMin = temp.Min();
         }
@@ -571,8 +571,8 @@ namespace Math_Stat_C
                 add_Henry(D, F);
                 i++;
             }
-            ZtheoMax = temp.Max();
-            ZtheoMin = temp.Min();
+            ZtheoMax = temp2.Max();
+            ZtheoMin = temp2.Min();
             ZrealMax = temp.Max();
             ZrealMin = temp.Min();
         }
@@ -600,8 +600,8 @@ namespace Math_Stat_C
             }
             // Q50 is recomputed here, overwriting the value from calcul_les_Q.
             Q50 = wb.InverseLeftProbability(0.5) + parametre_loi[2];
-            ZtheoMax = temp.Max();
-            ZtheoMin = temp.Min();
+            ZtheoMax = temp2.Max();
+            ZtheoMin = temp2.Min();
             ZrealMax = temp.Max();
             ZrealMin = temp.Min();
         }
@@ -637,8 +637,8 @@ namespace Math_Stat_C
                 i++;
             }
             Q50 = noyaux.inverseprobability(0.5);
-            ZtheoMax = temp.Max();
-            ZtheoMin = temp.Min();
+            ZtheoMax = temp2.Max();
+            ZtheoMin = temp2.Min();
             ZrealMax = temp.Max();
             ZrealMin = temp.Min();
         }
@@ -663,8 +663,8 @@ namespace Math_Stat_C
                 i++;
             }
             Q50 = Function_stat.inverseprob_loiDF(0.5, parametre_loi[0], parametre_loi[1]);
-            ZtheoMax = temp.Max();
-            ZtheoMin = temp.Min();
+            ZtheoMax = temp2.Max();
+            ZtheoMin = temp2.Min();
             ZrealMax = temp.Max();
             ZrealMin = temp.Min();
         }
@@ -691,8 +691,8 @@ namespace Math_Stat_C
                 i++;
             }
             Q50 = transforme_N_LN(n.InverseLeftProbability(0.5), parametre_loi[0], parametre_loi[1], parametre_loi[2]);
-            ZtheoMax = temp.Max();
-            ZtheoMin = temp.Min();
+            ZtheoMax = temp2.Max();
+            ZtheoMin = temp2.Min();
             ZrealMax = temp.Max();
             ZrealMin = temp.Min();
         }
@@ -718,8 +718,8 @@ namespace Math_Stat_C
                 add_Henry(x, D);
                 i++;
             }
-            ZtheoMax = temp.Max();
-            ZtheoMin = temp.Min();
+            ZtheoMax = temp2.Max();
+            ZtheoMin = temp2.Min();
             ZrealMax = temp.Max();
             ZrealMin = temp.Min();
             Q50 = ray.InverseLeftProbability(0.5);
@@ -903,7 +903,9 @@ namespace Math_Stat_C
                     p_H_Min = 0;
                     break;
                 case Capabilite.TCote.Min:
-                    p_H_Min = loi_normale.LeftProbability(transforme_LN_N(LSI, parametre_loi[0], parametre_loi[1], parametre_loi[2]));
+                    // A limit at or below the threshold gives zero probability, as for a target cote.
+                    res = transforme_LN_N(LSI, parametre_loi[0], parametre_loi[1], parametre_loi[2]);
+                    p_H_Min = res != double.MaxValue ? loi_normale.LeftProbability(res) : 0;
                     p_H_Max = 0;
                     break;
             }

@@ -66,9 +66,9 @@ namespace Math_Stat_C
 
                 mean = Measures.Mean(temp);
 
-                // Stops only when the change rounds to zero in G3 text. PointVirgule returns
-                // MaxValue for unparsable text, which keeps the loop running.
-                if (function_generales.PointVirgule(Math.Abs(mean - md).ToString("G3")) > 0)
+                // Stops when the change is below 1e-12 of the value: rounding can leave the last
+                // digits alternating, so exact equality may never come.
+                if (Math.Abs(mean - md) > 1e-12 * Math.Abs(md))
                 {
 
                     exit = false;
@@ -77,7 +77,7 @@ namespace Math_Stat_C
                 // 1.134 corrects the standard deviation of the clipped data back to a normal-scale
                 // sigma.
                 double mean_stat = 1.134 * Measures.StandardDeviation(temp);
-                if (function_generales.PointVirgule(Math.Abs(mean_stat - s).ToString("G3")) > 0)
+                if (Math.Abs(mean_stat - s) > 1e-12 * s)
                 {
 
                     exit = false;
@@ -113,8 +113,8 @@ namespace Math_Stat_C
                 int compt = 0;
                 foreach (double value in datas)
                 {
-                    // If sig is zero, lim becomes infinity or NaN, so the weight is 0 or stays 0,
-                    // and the weight sum can be zero.
+                    // If sig is zero, lim is infinity away from xc (weight 0) and NaN at xc, where
+                    // the value is the centre itself and takes the full weight.
                     double lim = Math.Abs((value - xc) / sig);
                     double poids = 0;
 
@@ -123,7 +123,7 @@ namespace Math_Stat_C
                     // beyond. Example: lim = 4 gives 0.5/4 = 0.125.
                     if (lim <= 4.5 & lim > 3) { poids = (4.5 - lim) / lim; }
                     if (lim <= 3 & lim > 1.5) { poids = 1.5 / lim; }
-                    if (lim <= 1.5) { poids = 1; }
+                    if (lim <= 1.5 || double.IsNaN(lim)) { poids = 1; }
                     dat.Add(poids * datas[compt]);
                     den.Add(poids);
                     compt++;
@@ -131,8 +131,8 @@ namespace Math_Stat_C
                 double mean = dat.Sum() / den.Sum();
 
                 // Convergence tolerance scales with sig/√n. Example: sig = 2 and n = 25 give
-                // 0.002.
-                if (Math.Abs(mean - xc) < 0.005 * sig / Math.Sqrt(n))
+                // 0.002; with sig = 0 the loop stops once the mean no longer moves.
+                if (Math.Abs(mean - xc) <= 0.005 * sig / Math.Sqrt(n))
                 {
                     stop = true;
                 }
@@ -170,9 +170,9 @@ namespace Math_Stat_C
                 s0 = diff.Average();
                 foreach (var value in diff)
                 {
-                    // 3.267 times the mean range is the upper range limit; values at or above it
-                    // are dropped on each pass until the mean stops changing.
-                    if (value < 3.267 * s0)
+                    // 3.267 times the mean range is the upper range limit; values above it are
+                    // dropped on each pass until the mean stops changing.
+                    if (value <= 3.267 * s0)
                     {
                         diff_new.Add(value);
                     }
@@ -208,14 +208,15 @@ namespace Math_Stat_C
                     if (lim > 4.5) { poids = 0; }
                     if (lim <= 4.5 & lim > 3) { poids = (4.5 - lim) / lim; }
                     if (lim <= 3 & lim > 1.5) { poids = 1.5 / lim; }
-                    if (lim <= 1.5) { poids = 1; }
+                    if (lim <= 1.5 || double.IsNaN(lim)) { poids = 1; }
                     dat.Add(poids * diff_new[compt2]);
                     den.Add(poids);
                     compt2++;
                 }
                 double mean = dat.Sum() / den.Sum();
-                // With an empty diff_new the Hampel loop ends after one pass.
-                if (Math.Sqrt(diff_new.Count()) > 0)
+                // Without a spread (ranges all equal, a single range or none) the Hampel loop ends
+                // after one pass.
+                if (ss > 0)
                 {
                     if (Math.Abs(mean - s0) < 0.01 * ss / Math.Sqrt(diff_new.Count()))
                     {

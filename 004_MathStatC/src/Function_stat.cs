@@ -852,10 +852,9 @@ namespace Math_Stat_C
         {
             public double mean, std;
             /// <summary>
-            /// dec is static, so every instance shares the shift fitted last, and transforme on an
-            /// older instance uses the newer shift.
+            /// The shift fitted for this instance.
             /// </summary>
-            public static double dec;
+            public double dec;
             public double pfit;
             private Meta.Numerics.Statistics.Sample sam = new Meta.Numerics.Statistics.Sample();
             public Meta.Numerics.Statistics.Sample data_sortie = new Meta.Numerics.Statistics.Sample();
@@ -1363,7 +1362,8 @@ namespace Math_Stat_C
                 }
                 catch (Exception)
                 {
-
+                    // A failed fit gives no evidence of a slope.
+                    pSlope = 1;
                     return false;
                 }
             }
@@ -1381,18 +1381,20 @@ namespace Math_Stat_C
                 {
                     pSlope = 1; return;
                 }
-                // The design matrix always includes the column of ones, even when constante is
-                // false, so the standard errors assume an intercept.
-                double[,] Xmatrix = Matrix.Create(X.Count(), 1, 1.0);
-                Xmatrix = Xmatrix.InsertColumn(X, 1);
-                // Cov(β) = s²(XᵀX)⁻¹. Element [1,1] belongs to the slope and [0,0] to the
-                // intercept.
-                double[,] S1 = (Matrix.Inverse(Xmatrix.TransposeAndDot(Xmatrix))).Multiply(S_résiduel * S_résiduel);
-                sigmaSlope = Math.Pow(S1[1, 1], 0.5);
+                // The design matrix has the column of ones only when constante is true; without
+                // it the slope alone is fitted, with n - 1 degrees of freedom.
+                int p = constante ? 1 : 0;
+                double[,] Xmatrix = Matrix.Create(X.Count(), p, 1.0);
+                Xmatrix = Xmatrix.InsertColumn(X, p);
+                // Cov(β) = s²(XᵀX)⁻¹. Element [p,p] belongs to the slope and [0,0] to the
+                // intercept; S_résiduel is taken on n - 2 degrees of freedom.
+                double[,] S1 = (Matrix.Inverse(Xmatrix.TransposeAndDot(Xmatrix))).Multiply(S_résiduel * S_résiduel * (X.Count() - 2) / (X.Count() - 1 - p));
+                sigmaSlope = Math.Pow(S1[p, p], 0.5);
                 tSlope = slope / sigmaSlope;
 
-                var test = new Accord.Statistics.Distributions.Univariate.TDistribution(X.Count() - 2);
+                var test = new Accord.Statistics.Distributions.Univariate.TDistribution(X.Count() - 1 - p);
                 pSlope = 2 * (1 - test.DistributionFunction(Math.Abs(tSlope)));
+                if (!constante) return;
 
                 sigmaInter = Math.Pow(S1[0, 0], 0.5);
                 tInter = intercept / sigmaInter;
@@ -1417,20 +1419,22 @@ namespace Math_Stat_C
                 Accord.DoubleRange incertitude = new Accord.DoubleRange(0, 0);
                 try
                 {
-                    double[] Xtest = new double[2];
-                    double[,] Xmatrix = Matrix.Create(X.Length, 1, 1.0);
+                    // As in Calcul_p_value, the column of ones only with an intercept.
+                    int p = constante ? 1 : 0;
+                    double[] Xtest = new double[p + 1];
+                    double[,] Xmatrix = Matrix.Create(X.Length, p, 1.0);
 
                     Xtest[0] = 1;
-                    Xtest[1] = X_prev;
+                    Xtest[p] = X_prev;
 
-                    Xmatrix = Xmatrix.InsertColumn(X, 1);
+                    Xmatrix = Xmatrix.InsertColumn(X, p);
                     var S1 = Matrix.Inverse(Matrix.Dot(Matrix.Transpose(Xmatrix), Xmatrix));
-                    var test = new Accord.Statistics.Distributions.Univariate.TDistribution(X.Length - 2);
+                    var test = new Accord.Statistics.Distributions.Univariate.TDistribution(X.Length - 1 - p);
                     var sigma = (Matrix.Inner(Matrix.Dot(Xtest, S1), Xtest));
 
-                    // The half-width is t(n-2, (1+pourcent)/2)·s·√(x₀ᵀ(XᵀX)⁻¹x₀): the interval on
+                    // The half-width is t(n-1-p, (1+pourcent)/2)·s·√(x₀ᵀ(XᵀX)⁻¹x₀): the interval on
                     // the mean response at X_prev, not a prediction interval.
-                    sigma = test.InverseDistributionFunction(0.5 + pourcent / 2) * Math.Pow(sigma * Math.Pow(S_résiduel, 2), 0.5);
+                    sigma = test.InverseDistributionFunction(0.5 + pourcent / 2) * Math.Pow(sigma * Math.Pow(S_résiduel, 2) * (X.Length - 2) / (X.Length - 1 - p), 0.5);
 
                     incertitude.Max = X_prev * slope + intercept + sigma;
                     incertitude.Min = X_prev * slope + intercept - sigma;

@@ -244,7 +244,8 @@ namespace Math_Stat_C
                 chi2 += Math.Pow(effectifs_par_classe1[i] - x, 2) / x;
             }
             // Degrees of freedom are the class count minus 3: one for the total and two for the
-            // estimated mean and sigma.
+            // estimated mean and sigma; three classes or fewer left by the merges test nothing.
+            if (probabilite_par_classe.Count <= 3) return true;
             ChiSquareDistribution chi = new ChiSquareDistribution(probabilite_par_classe.Count - 3);
             // Rejects normality when the upper-tail p-value is at or below 0.05.
             if (1 - chi.DistributionFunction(chi2) <= 0.05) return false;

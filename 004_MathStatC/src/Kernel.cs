@@ -39,6 +39,8 @@ namespace Math_Stat_C
             // The step count grows with the distance from the mean, 100 points per unit plus 100;
             // the step is Sigma divided by this count.
             int echantillon = 100+(int)(Math.Abs(xcible-Mean)*100);          
+            // Without spread (all values equal) the whole mass sits at the mean and no step moves.
+            if (Sigma == 0) return xcible >= Mean ? 1 : 0;
             // Integration starts 7 sigma below the mean; targets below that start count as
             // probability 0.
             if(Mean - 7* Sigma > xcible)
@@ -60,6 +62,7 @@ namespace Math_Stat_C
             double intermed = 0;
             double resultat = 0;
             int echantillon = 100 + (int)(Math.Abs(xcible-Mean)*100);
+            if (Sigma == 0) return xcible <= Mean ? 1 : 0;
             if (Mean + 7* Sigma < xcible)
             {
                 return 0;

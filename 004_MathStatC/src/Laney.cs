@@ -130,8 +130,9 @@ namespace Math_Stat_C
                     }
                     i++;
                 }
-                // Exact equality ends the loop; it relies on the in-limit set repeating.
-                if (pb == pb_1 / total_1)
+                // Exact equality ends the loop; it relies on the in-limit set repeating. With no
+                // sample strictly inside (a point at 0 never is) pb keeps its value.
+                if (total_1 == 0 || pb == pb_1 / total_1)
                 {
                     exit = true;
                 }

@@ -39,16 +39,15 @@ namespace Math_Stat_C
 
         public static double arrondiSup(double vValeur, int byNbDec = 0)
         {
-            // Negating, truncating and negating again rounds up. Example: 1.231 with 2 decimals
-            // gives 1.24. The value must fit in an int after scaling.
-            return -(int)(-vValeur * Math.Pow(10, byNbDec)) / Math.Pow(10, byNbDec);
+            // Negating, flooring and negating again rounds up. Example: 1.231 with 2 decimals
+            // gives 1.24.
+            return -Math.Floor(-vValeur * Math.Pow(10, byNbDec)) / Math.Pow(10, byNbDec);
         }
 
         public static double arrondiInf(double vValeur, int byNbDec = 0)
         {
-            // Truncation moves toward zero, so negative values round up. Example: −1.239 gives
-            // −1.23.
-            return (int)(vValeur * Math.Pow(10, byNbDec)) / Math.Pow(10, byNbDec);
+            // Flooring rounds down, negative values too. Example: −1.231 gives −1.24.
+            return Math.Floor(vValeur * Math.Pow(10, byNbDec)) / Math.Pow(10, byNbDec);
         }
 
         /// <summary>
@@ -201,7 +200,7 @@ namespace Math_Stat_C
         public static int PPCM(int[] tableau)
         {
             int a, b;
-            Int32 ppmc = 0;
+            Int32 ppmc = tableau[0];
             a = tableau[0];
             for (int i = 1; i < tableau.Length; i++)
             {
@@ -369,7 +368,8 @@ namespace Math_Stat_C
                 tableau = tableau.RemoveRow(index);
                 rowMove++;
             } while (tableau.Rows() > 1);
-            rt.SetRow(rowMove, tableau.GetRow(0));
+            // A single row has already been moved by the first pass.
+            if (tableau.Rows() > 0) rt.SetRow(rowMove, tableau.GetRow(0));
             return rt;
         }
     }
