@@ -29,6 +29,11 @@ public class GestionGraphiqueTests
 
         Assert.Equal(0, area.AxisY.Minimum);
         Assert.Equal(8, area.AxisY.Maximum);
+
+        // an unset maximum is taken from the Y axis itself: 20 in steps of 2 gives 22
+        area.AxisY.Maximum = 20;
+        GestionGraphique.Format_graphique(0, double.MaxValue, 10, area, chart, false);
+        Assert.Equal(22, area.AxisY.Maximum);
     }
 
     [Fact]

@@ -52,9 +52,26 @@ public class HistogrammeTests
             aire += (courbe[i].XValue - courbe[i - 1].XValue) * (courbe[i].YValues[0] + courbe[i - 1].YValues[0]) / 2;
         Assert.InRange(aire, 0.95 * 50 * largeur, 1.05 * 50 * largeur);
 
-        Series moyenne = chart.Series["M0"];
+        Series moyenne = chart.Series["Xb0"];
         Assert.All(moyenne.Points, p => Assert.Equal(valeurs.Average(), p.XValue, 9));
         Assert.True(chart.ChartAreas[0].AxisX.Minimum <= 9.9 && chart.ChartAreas[0].AxisX.Maximum >= 10.1);
+    }
+
+    [Fact]
+    public void An_unnamed_sample_needing_more_than_21_classes_is_drawn_whole()
+    {
+        // 225 values 0..22 step 1: 15 classes wanted, one step wide, so 23 would be needed: the
+        // layout stops at 21 and the last class takes the rest
+        var histo = new Histo_2014(Capabilite.type_distrib.Normale);
+        foreach (int v in Enumerable.Range(0, 225))
+            histo.don[0].Tableau.Add(v % 23);
+        histo.don[0].LSI = 0;
+        histo.don[0].LSS = 22;
+        histo.affiche();
+
+        Series classes = Chart(histo).Series["M0"];
+        Assert.Equal(21, classes.Points.Count);
+        Assert.Equal(225, classes.Points.Sum(p => p.YValues[0]));
     }
 
     [Fact]
@@ -88,6 +105,6 @@ public class HistogrammeTests
 
         Chart deux = Chart(Histo(new[] { 10.04, 9.98 }));
         Assert.Equal(10.04, deux.Series["X1"].Points.Single().XValue);
-        Assert.Equal(10.01, deux.Series["M0"].Points[0].XValue, 9);
+        Assert.Equal(10.01, deux.Series["Xb0"].Points[0].XValue, 9);
     }
 }

@@ -19,13 +19,14 @@ public class GestionGraphique
             return gg0;
         }
         
+        // An unset limit is taken from the axis being formatted.
         if (min == double.MinValue || min == double.MaxValue)
         {
-            min = chartarea.AxisX.Minimum;  
+            min = X ? chartarea.AxisX.Minimum : chartarea.AxisY.Minimum;
         }
         if (max == double.MinValue || max == double.MaxValue)
         {
-            max = chartarea.AxisX.Maximum;
+            max = X ? chartarea.AxisX.Maximum : chartarea.AxisY.Maximum;
         }
         double nbChiffre = CalculNbChiffre(min, max, nbPoint);
         double pasVal = CalculPas(min, max, nbPoint, nbChiffre);

@@ -204,10 +204,10 @@ namespace Histogramme2014
 
 					if (withBlock.nb_valeur > 2)
 					{
-						// The half-width is sig / sqrt(n) times the Student quantile returned for
+						// The half-width is sig / sqrt(n) times the Student quantile at left
 						// probability 0.975 with n-1 degrees of freedom.
-						withBlock.MoyMin = withBlock.Moy - loi_student.InverseRightProbability(1d - (1d - 0.95) / 2d) * withBlock.sig / Math.Pow(withBlock.nb_valeur, 0.5d);
-						withBlock.MoyMax = withBlock.Moy + loi_student.InverseRightProbability(1d - (1d - 0.95) / 2d) * withBlock.sig / Math.Pow(withBlock.nb_valeur, 0.5d);
+						withBlock.MoyMin = withBlock.Moy - loi_student.InverseLeftProbability(1d - (1d - 0.95) / 2d) * withBlock.sig / Math.Pow(withBlock.nb_valeur, 0.5d);
+						withBlock.MoyMax = withBlock.Moy + loi_student.InverseLeftProbability(1d - (1d - 0.95) / 2d) * withBlock.sig / Math.Pow(withBlock.nb_valeur, 0.5d);
 						// The spread bounds scale sig by sqrt((n-1)/q), where q is the chi-square
 						// quantile at 0.975 or 0.025 with n-1 degrees of freedom. For n = 10 these
 						// quantiles are about 19.02 and 2.70, giving factors of 0.69 and 1.83.
@@ -287,13 +287,15 @@ namespace Histogramme2014
 						double u;
 						foreach (var x in don[i].Tableau)
 						{
-							// The class index is floor((x - limiteInf) / Largeur), and values
-							// below the first class are forced into it. There is no upper clamp,
-							// so this relies on the layout above ending the last class past Max.
+							// The class index is floor((x - limiteInf) / Largeur); values below the
+							// first class are forced into it, and values past the last class, when
+							// the layout stopped at 21 classes before Max, into that one.
 							u = (x - limiteInf) / withBlock.Largeur;
 							var Z = (int)Math.Floor(u);
 							if (Z < 0)
 								Z = 0;
+							if (Z > withBlock.nb_classe - 1)
+								Z = withBlock.nb_classe - 1;
 							withBlock.His[Z].Nb += 1;
 						}
 					}
@@ -317,6 +319,8 @@ namespace Histogramme2014
 						// This branch is reached for exactly two values. His is dropped and
 						// nb_classe stays 0, so trace_simple draws one column at the first value.
 						withBlock.His = null;
+						withBlock.Min = (double)don[i].Tableau.Minimum;
+						withBlock.Max = (double)don[i].Tableau.Maximum;
 					}
 				}
 			}
@@ -485,7 +489,8 @@ namespace Histogramme2014
 						{
 							if (don[n].Tableau.Count > 1)
 							{
-								serie = "M" + i;
+								// Xb, as in trace_simple2: M is the name of an unnamed sample's columns.
+								serie = "Xb" + i;
 								chart1.Series.Add(serie);
 								chart1.Series[serie].ChartArea = i.ToString();
 								chart1.Series[serie].ChartType = SeriesChartType.Line;

@@ -60,8 +60,6 @@ namespace Meta.Numerics.Statistics.Distributions
         private StudentDistribution(StudentT loi) : base(loi, loi.InverseCumulativeDistribution)
         {
         }
-
-        public double InverseRightProbability(double q) => InverseLeftProbability(1.0 - q);
     }
 
     /// <summary>Weibull law, built from (scale, shape) in that order; x = scale · (−ln(1 − p))^(1/shape).</summary>
