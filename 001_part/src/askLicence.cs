@@ -348,11 +348,8 @@ public class askLicence : El_protect.EllipseProtect
 			bool flag = SetServerAuth(text3, value);
 			bool num = El_protect.EllipseProtect.SaveLocalUserAuths(text3, value, text2);
 			// Credentials are written to two stores; the error label shows only when both writes
-			// fail.
-			if (!flag && !num)
-			{
-				ErrorSaveAuthsLbl.Visible = true;
-			}
+			// fail, and is hidden again once one succeeds.
+			ErrorSaveAuthsLbl.Visible = !flag && !num;
 			Dictionary<string, string> licenceSettings = CFRCompliance.LoggedWatcher.Instance.GetLicenceSettings();
 			// The password is encrypted before it goes into licence settings; the constructor
 			// decrypts it when reading back.
