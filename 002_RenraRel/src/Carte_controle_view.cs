@@ -237,8 +237,7 @@ namespace RenraRel
         }
 
         /// <summary>
-        /// This uses Double.TryParse with the current culture, unlike the chart, which goes through
-        /// PointVirgule. The two can therefore keep different values from the same strings.
+        /// Values are read through PointVirgule, as for the chart, so both keep the same values.
         /// </summary>
         private Meta.Numerics.Statistics.Sample getSample(EnregistrementIxsato.Caracteristique caract)
         {
@@ -247,8 +246,8 @@ namespace RenraRel
             foreach (EnregistrementIxsato.Echantillon e in caract.getEchantillons())
                 foreach (string eea in e.GetValues())
                 {
-                    double d;
-                    if (Double.TryParse(eea, out d)) s.Add(d);
+                    double d = Math_Stat_C.function_generales.PointVirgule(eea);
+                    if (d != double.MaxValue) s.Add(d);
                 }
             return s;
         }
@@ -273,7 +272,8 @@ namespace RenraRel
             double PCS = Double.MaxValue;
             Pp = Double.MaxValue;Ppk = Double.MaxValue;
             // Pp, Ppk, PCI and PCS stay at double.MaxValue unless s > 0 and at least one limit
-            // exists. That sentinel hides the Pp and Ppk labels further down.
+            // exists. That sentinel hides the Pp and Ppk labels further down; a negative Ppk (mean
+            // outside a limit) is shown in the warning colour.
             if (s > 0)
             {
                 Meta.Numerics.Statistics.Distributions.NormalDistribution nd = new Meta.Numerics.Statistics.Distributions.NormalDistribution();
@@ -365,7 +365,7 @@ namespace RenraRel
             // Labels l7 and l8 (%NC) are built but never added to the panel.
             if (Pp > 0 && Pp < Double.MaxValue)
                 grid.Controls.Add(l5);
-            if (Ppk > 0 && Ppk < Double.MaxValue)
+            if (Ppk < Double.MaxValue)
                 grid.Controls.Add(l6);
         }
 
@@ -375,15 +375,11 @@ namespace RenraRel
 
       
         /// <summary>
-        /// This cuts the default ToString text to format.Length + 1 characters instead of applying
-        /// format. For example, "0.00" keeps 5 characters, so 1.23456 becomes "1.234". Strings of 5
-        /// characters or fewer are returned unchanged.
+        /// Applies format to the value. For example, "0.00" gives 1.23456 as "1.23".
         /// </summary>
         private string Format(double d, string format)
         {
-            string s = d.ToString();
-            if (s.Length > 5 && s.Length > format.Length)
-                    return s.Substring(0, format.Length + 1);
+            string s = d.ToString(format);
             return s;
         }
 

@@ -56,8 +56,8 @@ namespace RenraRel
             sheet.SetSettings(unvell.ReoGrid.WorksheetSettings.Edit_Readonly, false);
             grid.SetSettings(unvell.ReoGrid.WorkbookSettings.View_ShowSheetTabControl, false);
             sheet.SetCols(6);
-            // One row per cote, plus header row 0.
-            sheet.SetRows(Global.pilotage.Get_all_cote().Count+1);
+            // One row per cote of the context, as show_cote fills them, plus header row 0.
+            sheet.SetRows(Global.pilotage.Get_contexte_cote().Count+1);
             sheet.ColumnHeaders[0].Width = 30;
             sheet.ColumnHeaders[1].Width = 200;
             sheet.ColumnHeaders[2].Width = 70;

@@ -229,8 +229,10 @@ namespace RenraRel
             cid.ShowDialog();
             ci.Refresh();
             // The grid is rebuilt from the saved file after the dialog, which also restores the
-            // highlights.
+            // highlights; the cotes still to configure are kept, not the whole context.
+            List<pilotage_inertiel.Cote> restant = cote_list;
             import_file(Global.pilotage.Get_import_filename());
+            cote_list = restant;
 
 
         }

@@ -301,7 +301,7 @@ namespace RenraRel
         {
             // After any edit the whole list is redrawn, so values the model rejects or normalises
             // are shown as stored rather than as typed.
-            this.update_data(e.Cell.Row, e.Cell.Column, e.NewData.ToString());
+            this.update_data(e.Cell.Row, e.Cell.Column, Convert.ToString(e.NewData));
             this.show_correcteur();
         }
 
@@ -317,13 +317,13 @@ namespace RenraRel
         private void after_paste(object s, RangeEventArgs e)
         {
             // A paste is processed cell by cell through the same path as a single edit, so a
-            // pasted block onto the header row renames contexts.
+            // pasted block onto the header row renames contexts; an empty cell comes as "".
             int i = (e.Range).StartPos.Row;
             for (; i <= e.Range.EndPos.Row; i++)
             {
                 for (int j = (e.Range).StartPos.Col; j <= e.Range.EndPos.Col; j++)
                 {
-                    this.update_data(i, j, this.sheet[i, j].ToString());
+                    this.update_data(i, j, Convert.ToString(this.sheet[i, j]));
                 }
             }
             this.show_correcteur();
@@ -476,6 +476,9 @@ namespace RenraRel
             {
                 for (int j = (e.Range).StartPos.Col; j <= e.Range.EndPos.Col; j++)
                 {
+                    // A paste raises this event too: a filled cell is written as typed, only a
+                    // cleared one is reset.
+                    if (this.sheet[i, j] != null) { this.update_data(i, j, this.sheet[i, j].ToString()); continue; }
                     Correcteur correcteur = this.delete_data(i, j);
                     if (correcteur != null) {
                         l.Add(correcteur);
@@ -638,11 +641,12 @@ namespace RenraRel
         public void rm_correcteur()
         {
             // Corrections are collected first and then deleted, so deleting does not shift the
-            // indices still to be read.
+            // indices still to be read. Header row 0 is skipped.
             List<Correcteur> correcteurs = new List<Correcteur>();
             for (int i = focus_row; i < focus_row+focus_rows; i++)
             {
-                correcteurs.Add(Global.pilotage.Get_all_correcteur(i - 1));
+                if (i > 0)
+                    correcteurs.Add(Global.pilotage.Get_all_correcteur(i - 1));
             }
             foreach (Correcteur correcteur in correcteurs)
             {

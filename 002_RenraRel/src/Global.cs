@@ -97,10 +97,16 @@ namespace RenraRel
             };
             if (sfd.ShowDialog() == true)
             {
-                // The result of WriteFile is ignored here, so the title changes even if the write
-                // fails.
-                pilotage_inertiel.General.WriteFile(sfd.FileName, pilotage);
-                mwd.Title = getTitle() + " - " + sfd.FileName;
+                // A failed write is reported and leaves the title unchanged.
+                try
+                {
+                    pilotage_inertiel.General.WriteFile(sfd.FileName, pilotage);
+                    mwd.Title = getTitle() + " - " + sfd.FileName;
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.MessageBox.Show("Error: " + ex.Message, "Error");
+                }
             }
         }
 

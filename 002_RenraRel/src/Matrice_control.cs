@@ -257,8 +257,8 @@ namespace RenraRel
                 {
                     CellPosition pos = new CellPosition(i, j);
                     // Pasted formulas are stored with their evaluated display text as the value,
-                    // so the value and the formula stay in sync.
-                    string cell_data = ((object)sheet[i, j]).ToString();
+                    // so the value and the formula stay in sync. An empty cell comes as "".
+                    string cell_data = Convert.ToString(sheet[i, j]);
                     if(sheet.GetCellFormula(pos) !=null)
                     {
                         cell_data = sheet.GetCell(pos).DisplayText;
@@ -275,7 +275,10 @@ namespace RenraRel
             {
                 for (int j = e.Range.StartPos.Col; j <= e.Range.EndPos.Col; j++)
                 {
-                    delete_data(i, j);
+                    // A paste raises this event too: a filled cell is written as typed, only a
+                    // cleared one is reset.
+                    if (sheet[i, j] != null) update_data(i, j, sheet[i, j].ToString(), sheet.GetCellFormula(new CellPosition(i, j)));
+                    else delete_data(i, j);
                 }
             }
             show_matrice();
@@ -292,7 +295,7 @@ namespace RenraRel
         void after_cell_edit(object s, CellAfterEditEventArgs e)
         {
             string formula = "";
-            string data = ((object)e.NewData).ToString();
+            string data = Convert.ToString(e.NewData);
             if (data.Length == 0)
             {
                 update_data(e.Cell.Row, e.Cell.Column, "0", "");

@@ -173,19 +173,26 @@ namespace RenraRel
                 Microsoft.Win32.OpenFileDialog dlg = new Microsoft.Win32.OpenFileDialog();
                 try
                 {
-                    // GetDirectoryName throws on an invalid path, and the empty catch below
-                    // swallows it, so a bad stored import path makes the Import button silently do
-                    // nothing.
+                    // GetDirectoryName throws on an empty or invalid stored path, which only loses
+                    // the starting folder: the dialog still opens.
                     dlg.InitialDirectory = System.IO.Path.GetDirectoryName(Global.pilotage.Get_import_filename()); //dossier d'ouverture du fileDialog.
-
-                    if (dlg.ShowDialog() == true)
-                    {
-                        Global.pilotage.Import_file(dlg.FileName);
-                        refresh();
-                    }
                 }
                 catch (Exception)
                 { }
+                try
+                {
+                    if (dlg.ShowDialog() == true)
+                    {
+                        // Import_file gives an empty table when the file cannot be read.
+                        if (Global.pilotage.Import_file(dlg.FileName).Count == 0)
+                            MessageBox.Show("Impossible de lire le fichier " + dlg.FileName);
+                        refresh();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("Error: " + ex.Message + " Line: " + ex.Source, "Error");
+                }
             }
             // Runs even when no file was chosen or the context is empty, so the deviations are
             // recomputed on every click.
@@ -384,6 +391,7 @@ namespace RenraRel
 
         private void csv()
         {
+            StreamWriter writer = null;
             try
             {
                 var titleRows = new List<string>();
@@ -399,9 +407,9 @@ namespace RenraRel
                 
 
 
-                // The file is overwritten each time; if a write throws, Close is skipped and the
-                // file can stay locked until the writer is collected.
-                StreamWriter writer = new StreamWriter(Global.pilotage.export_csv_file);
+                // The file is overwritten each time; the finally block closes it even when a write
+                // throws.
+                writer = new StreamWriter(Global.pilotage.export_csv_file);
                 writer.WriteLine(addLineCSV(titleRows));
                 writer.WriteLine(""); //on saute une ligne.
 
@@ -436,6 +444,7 @@ namespace RenraRel
             }
             finally
             {
+                if (writer != null) writer.Close();
                 Console.WriteLine("Executing finally block.");
             }
         }

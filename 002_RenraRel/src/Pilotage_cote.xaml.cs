@@ -243,7 +243,7 @@ namespace RenraRel
             #region grisé alterné
             // Grey is applied on even rows only, alternating with the default background; row 0 is
             // the title and is never greyed.
-            for (int row = 1; row < Global.pilotage.Get_contexte_correcteur().Count; row++)
+            for (int row = 1; row <= Global.pilotage.Get_contexte_correcteur().Count; row++)
             {
                 if (row % 2 == 0)
                 {
@@ -256,7 +256,7 @@ namespace RenraRel
                 }
             }
             // Column 5+N is left out of the grey band because it holds an Ecart_Cell.
-            for (int row = 1; row < Global.pilotage.Get_contexte_cote().Count; row++)
+            for (int row = 1; row <= Global.pilotage.Get_contexte_cote().Count; row++)
             {
                 if (row % 2 == 0)
                 {
@@ -339,13 +339,16 @@ namespace RenraRel
                 {
                     try
                     {
-                        delete_data(row, col);
+                        // A paste raises this event too: a filled cell is written as typed, only a
+                        // cleared one is made invalid.
+                        if (sheet[row, col] != null) update_data(row, col, sheet[row, col].ToString());
+                        else delete_data(row, col);
                     }
                     catch (Exception) { }
                 }
             }
             // Redraws the measurements so that cleared cells show as empty. Update_ecart has
-            // already run once per cell inside delete_data.
+            // already run once per cleared cell inside delete_data.
             show_cote();
         }
 
@@ -362,7 +365,7 @@ namespace RenraRel
 
         private void after_cell_edit(object s, unvell.ReoGrid.Events.CellAfterEditEventArgs e)
         {
-            update_data(e.Cell.Row, e.Cell.Column, e.NewData.ToString());
+            update_data(e.Cell.Row, e.Cell.Column, Convert.ToString(e.NewData));
             update_ecart();
         }
 
@@ -508,9 +511,9 @@ namespace RenraRel
 
         public void precisionFormat()
         {
-            // Starts at column 5, so the measurements X2 onward are included but X1 in column 4
-            // stays text; decimals come from precision_format.
-            sheet.SetRangeDataFormat(0, 5, -1, -1, unvell.ReoGrid.DataFormat.CellDataFormatFlag.Number, new unvell.ReoGrid.DataFormat.NumberDataFormatter.NumberFormatArgs() { DecimalPlaces = (short)Global.pilotage.precision_format, UseSeparator = true });
+            // Starts at column 4, so every measurement from X1 onward is a number; decimals come
+            // from precision_format.
+            sheet.SetRangeDataFormat(0, 4, -1, -1, unvell.ReoGrid.DataFormat.CellDataFormatFlag.Number, new unvell.ReoGrid.DataFormat.NumberDataFormatter.NumberFormatArgs() { DecimalPlaces = (short)Global.pilotage.precision_format, UseSeparator = true });
         }
 
         private void MainGrid_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e)

@@ -50,12 +50,12 @@ namespace RenraRel
 		public void refresh_simple()
 		{
 			// Failures are swallowed, for example when there is no current contexte and
-			// SelectedItem is null.
+			// SelectedItem is null; the count is written first, so it is kept up to date.
 			try
 			{
+				this.txtNum.Text = correcteur_list.Count + "";
 				this.cbx.SelectedItem = Global.pilotage.Get_current_contexte();
 				this.cbx.Text = this.cbx.SelectedItem.ToString();
-				this.txtNum.Text = correcteur_list.Count + "";
 			}
 			catch (Exception)
 			{

@@ -278,17 +278,17 @@ namespace RenraRel
         {
             // Writes the edit into the model, then redraws so that rejected values show the model
             // value again.
-            update_data(e.Cell.Row, e.Cell.Column, ((object)(e.NewData)).ToString());
+            update_data(e.Cell.Row, e.Cell.Column, Convert.ToString(e.NewData));
             show_cote();
         }
 
         void after_paste(object s, unvell.ReoGrid.Events.RangeEventArgs e)
         {
             // Every cell in the pasted range is pushed back into the model through the same rules
-            // as a single edit.
+            // as a single edit; an empty cell comes as "".
             for (int i = e.Range.StartPos.Row; i <= e.Range.EndPos.Row; i++)
                 for (int j = e.Range.StartPos.Col; j <= e.Range.EndPos.Col; j++)
-                    update_data(i, j, ((object)(sheet[i, j])).ToString());
+                    update_data(i, j, Convert.ToString(sheet[i, j]));
             show_cote();
         }
         void column_width_changed(object s, unvell.ReoGrid.Events.ColumnsWidthChangedEventArgs ex)
@@ -342,6 +342,9 @@ namespace RenraRel
         {
             if (Global.pilotage.Est_verrouille())
                 return null;
+            // Clearing the header row changes no data.
+            if (i == 0)
+                return null;
             Cote c = Global.pilotage.get_all_cote(i - 1);
             switch (j)
             {
@@ -376,8 +379,8 @@ namespace RenraRel
         }
 
         /// <summary>
-        /// Runs on any range data change and resets each cell of the range. Refresh then redraws
-        /// the sheet from the model.
+        /// Runs on any range data change, a paste included: a cleared cell is reset, a filled one
+        /// is written to the model as typed. Refresh then redraws the sheet from the model.
         /// </summary>
         void data_deleted(object s, unvell.ReoGrid.Events.RangeEventArgs e)
         {
@@ -385,6 +388,7 @@ namespace RenraRel
             for (int i = e.Range.StartPos.Row; i <= e.Range.EndPos.Row; i++)
                 for (int j = e.Range.StartPos.Col; j <= e.Range.EndPos.Col; j++)
                 {
+                    if (sheet[i, j] != null) { update_data(i, j, sheet[i, j].ToString()); continue; }
                     Cote c = delete_data(i, j);
                     if (c != null) l.Add(c);
                 }
@@ -403,8 +407,8 @@ namespace RenraRel
             refresh_data();
         }
         /// <summary>
-        /// After undo or redo, copies every cell back into the model. Row 0 goes to update_data,
-        /// which keeps it to contexte names.
+        /// After undo or redo, copies every cell back into the model, an empty one as "". Row 0
+        /// goes to update_data, which keeps it to contexte names.
         /// </summary>
         public void refresh_data()
         {
@@ -414,7 +418,7 @@ namespace RenraRel
                 {
                     if (j < 8)
                     {
-                        update_data(i, j, ((object)(sheet[i, j])).ToString());
+                        update_data(i, j, Convert.ToString(sheet[i, j]));
                     }
                     else
                     {

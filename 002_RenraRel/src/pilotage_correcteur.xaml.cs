@@ -110,13 +110,15 @@ namespace RenraRel {
 
 
             // gray_ellipse couleur par ligne
-            for (int i = 1; i < Global.pilotage.Get_contexte_cote().Count; i++) {
+            // Corrector rows 1 to Count; column 2 is left out of the grey band because it holds the
+            // checkbox.
+            for (int i = 1; i <= Global.pilotage.Get_contexte_correcteur().Count; i++) {
                 if (i % 2 == 0) {
-                    sheet.SetRangeStyles((i), 0, 1, 5 + Global.pilotage.Get_nb_repetition(), new unvell.ReoGrid.WorksheetRangeStyle {
+                    sheet.SetRangeStyles((i), 0, 1, 2, new unvell.ReoGrid.WorksheetRangeStyle {
                         Flag = unvell.ReoGrid.PlainStyleFlag.BackColor | unvell.ReoGrid.PlainStyleFlag.TextColor | unvell.ReoGrid.PlainStyleFlag.TextWrapMode,
                         BackColor = Global.gray_ellipse, TextWrapMode = unvell.ReoGrid.TextWrapMode.WordBreak, TextColor = Global.black
                     });
-                    sheet.SetRangeStyles((i), 6 + Global.pilotage.Get_nb_repetition(), 1, 2, new unvell.ReoGrid.WorksheetRangeStyle {
+                    sheet.SetRangeStyles((i), 3, 1, 1, new unvell.ReoGrid.WorksheetRangeStyle {
                         Flag = unvell.ReoGrid.PlainStyleFlag.BackColor | unvell.ReoGrid.PlainStyleFlag.TextColor | unvell.ReoGrid.PlainStyleFlag.TextWrapMode,
                         BackColor = Global.gray_ellipse, TextColor = Global.black
                     });
@@ -158,8 +160,10 @@ namespace RenraRel {
                 for (int j = e.Range.StartPos.Col; j <= e.Range.EndPos.Col; j++) {
                     try {
                         // A failure on one cell is swallowed so the other cleared cells are still
-                        // processed.
-                        delete_data(i, j);
+                        // processed. A paste raises this event too: a filled cell is written as
+                        // typed, only a cleared one is reset.
+                        if (sheet[i, j] != null) update_data(i, j, sheet[i, j].ToString());
+                        else delete_data(i, j);
                     } catch (Exception) {
 
                     }
@@ -213,7 +217,7 @@ namespace RenraRel {
             if (e.Cell.Column == 0) {
                 return;
             }
-            update_data(e.Cell.Row, e.Cell.Column, e.NewData.ToString());
+            update_data(e.Cell.Row, e.Cell.Column, Convert.ToString(e.NewData));
         }
 
         private void update_data(int row, int col, string v) {
@@ -233,6 +237,8 @@ namespace RenraRel {
                         // show_correcteur, which blanks rows whose correction is zero.
                         if (db != 0) {
                             sheet[row, 0] = c.Nom;
+                        } else {
+                            sheet[row, 0] = "";
                         }
                     }
                            

@@ -35,7 +35,10 @@ namespace RenraRel
             MainGrid.Children.Add(host);
             sheet = grid.CurrentWorksheet;
 
-            Global.pilotage.correcteurChanged += (e) => { CorrecteurChanged(e); };
+            // Released when the window closes, so a closed window is neither kept nor redrawn.
+            CorrecteurChangedEventHandler handler = (e) => { CorrecteurChanged(e); };
+            Global.pilotage.correcteurChanged += handler;
+            Closed += (s, e) => { Global.pilotage.correcteurChanged -= handler; };
             sheet.SetSettings(WorksheetSettings.Edit_AutoFormatCell | WorksheetSettings.Edit_AllowMergeCells, Global.mwd.editMode);
 
             set_design();
@@ -102,21 +105,23 @@ namespace RenraRel
                     Bold = false
                 }); // couleur header
             sheet.SetRangeBorders(0, 0, -1, -1, BorderPositions.All, new RangeBorderStyle { Color = Global.black, Style = BorderLineStyle.Solid });
-            for (int i1 = 1; i1 < Global.pilotage.Get_contexte_cote().Count; i1++)
+            // Corrector rows 1 to Count; column 2 is left out of the grey band because it holds the
+            // checkbox.
+            for (int i1 = 1; i1 <= Global.pilotage.Get_contexte_correcteur().Count; i1++)
             {
                 if (i1 % 2 == 0)
                 {
-                sheet.SetRangeStyles(i1, 0, 1, 5 + Global.pilotage.Get_nb_repetition(), new WorksheetRangeStyle { Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextWrap, BackColor = Global.gray_ellipse, TextWrapMode = TextWrapMode.WordBreak });
-                sheet.SetRangeStyles(i1, 6 + Global.pilotage.Get_nb_repetition(), 1, 2, new WorksheetRangeStyle { Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextWrap, BackColor = Global.gray_ellipse });
+                sheet.SetRangeStyles(i1, 0, 1, 2, new WorksheetRangeStyle { Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextWrap, BackColor = Global.gray_ellipse, TextWrapMode = TextWrapMode.WordBreak });
+                sheet.SetRangeStyles(i1, 3, 1, 1, new WorksheetRangeStyle { Flag = PlainStyleFlag.BackColor | PlainStyleFlag.TextWrap, BackColor = Global.gray_ellipse });
                 }
             }
             sheet.SetRowsHeight(0, sheet.RowCount, 30);
 
             precisionFormat();
 
-            // Leaves init set, so update_ecart and column_width_changed do nothing until Refresh
-            // clears the flag.
-            init = true;
+            // Clears init once the layout is done, so a checkbox change recomputes the deviation and
+            // a user's column resize is saved.
+            init = false;
         }
 
         public void change_background_color(int i, int j)

@@ -99,7 +99,7 @@ namespace RenraRel.Historique
         /// </summary>
         private void after_cell_edit(object s, CellAfterEditEventArgs e)
         {
-            update_data(e.Cell.Row, e.Cell.Column, e.NewData.ToString()); //mise à jour des datas
+            update_data(e.Cell.Row, e.Cell.Column, Convert.ToString(e.NewData)); //mise à jour des datas
             show_historique();
         }
 
@@ -107,7 +107,7 @@ namespace RenraRel.Historique
         {
             for (var i = e.Range.StartPos.Row; i <= e.Range.EndPos.Row; i++)
                 for (var j = e.Range.StartPos.Col; j <= e.Range.EndPos.Col; j++)
-                    update_data(i, j, sheet[i, j].ToString());
+                    update_data(i, j, Convert.ToString(sheet[i, j]));
             show_historique();
         }
 
