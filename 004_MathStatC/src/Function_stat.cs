@@ -1342,6 +1342,9 @@ namespace Math_Stat_C
                     slope = model.Slope;
                     intercept = model.Intercept;
                     S_résiduel = model.GetStandardError(X, Y);
+                    // GetStandardError divides by n - 2; without intercept one parameter is fitted,
+                    // so the residual error is taken on n - 1 degrees of freedom.
+                    if (!constante) S_résiduel *= Math.Sqrt((X.Length - 2.0) / (X.Length - 1));
 
                     // A slope under 1e-14 is treated as zero and R² is reported as 0, which avoids
                     // dividing by |slope| for the sign.
@@ -1387,8 +1390,8 @@ namespace Math_Stat_C
                 double[,] Xmatrix = Matrix.Create(X.Count(), p, 1.0);
                 Xmatrix = Xmatrix.InsertColumn(X, p);
                 // Cov(β) = s²(XᵀX)⁻¹. Element [p,p] belongs to the slope and [0,0] to the
-                // intercept; S_résiduel is taken on n - 2 degrees of freedom.
-                double[,] S1 = (Matrix.Inverse(Xmatrix.TransposeAndDot(Xmatrix))).Multiply(S_résiduel * S_résiduel * (X.Count() - 2) / (X.Count() - 1 - p));
+                // intercept.
+                double[,] S1 = (Matrix.Inverse(Xmatrix.TransposeAndDot(Xmatrix))).Multiply(S_résiduel * S_résiduel);
                 sigmaSlope = Math.Pow(S1[p, p], 0.5);
                 tSlope = slope / sigmaSlope;
 
@@ -1434,7 +1437,7 @@ namespace Math_Stat_C
 
                     // The half-width is t(n-1-p, (1+pourcent)/2)·s·√(x₀ᵀ(XᵀX)⁻¹x₀): the interval on
                     // the mean response at X_prev, not a prediction interval.
-                    sigma = test.InverseDistributionFunction(0.5 + pourcent / 2) * Math.Pow(sigma * Math.Pow(S_résiduel, 2) * (X.Length - 2) / (X.Length - 1 - p), 0.5);
+                    sigma = test.InverseDistributionFunction(0.5 + pourcent / 2) * Math.Pow(sigma * Math.Pow(S_résiduel, 2), 0.5);
 
                     incertitude.Max = X_prev * slope + intercept + sigma;
                     incertitude.Min = X_prev * slope + intercept - sigma;
