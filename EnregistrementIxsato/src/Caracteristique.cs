@@ -151,8 +151,7 @@ namespace EnregistrementIxsato
         /// <param name="values"></param>
         public void Add(string values)
         {
-            Echantillon ech = new Echantillon(values);
-            this.Add(ech);
+            this.Add(new Echantillon(values));
         }
         /// <summary>
         /// Ajoute un echantillon
@@ -160,8 +159,7 @@ namespace EnregistrementIxsato
         /// <param name="values">Liste de string qui représentent les differentes valeurs de l'echantillon</param>
         public void Add(List<string> values)
         {
-            Echantillon ech = new Echantillon(values);
-            this.Add(ech);
+            this.Add(new Echantillon(values));
         }
         /// <summary>
         /// Ajoute un echantillon
@@ -169,8 +167,7 @@ namespace EnregistrementIxsato
         /// <param name="values">Liste de double</param>
         public void Add(List<double> values)
         {
-            Echantillon ech = new Echantillon(values);
-            this.Add(ech);
+            this.Add(new Echantillon(values));
         }
         /// <summary>
         /// Retourne la valeur de l'echantillon k à l'indice i

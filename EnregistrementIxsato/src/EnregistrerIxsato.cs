@@ -40,20 +40,20 @@ namespace EnregistrementIxsato
                 file.WriteLine("ENTETE" + texteContinu);
 
                 // On additionne le nombre de repetition de chaque caractéristique
-                int max = 0;
+                int nb_colonnes = 0;
                 // On recupere le nombre d'echantillons le plus élevé
                 int max_sample = 0;
                 foreach (Caracteristique carac in val_list)
                 {
                     // Total column count: each characteristic takes Nb_repetition columns. Two
                     // characteristics with 2 and 5 repetitions give 7.
-                    max += carac.Nb_repetition;
+                    nb_colonnes += carac.Nb_repetition;
                     max_sample = Math.Max(carac.Nb_echantillon, max_sample);
                 }
                 StringBuilder variable = new StringBuilder();
                 // The VARIABLES line starts with the total column count, followed by one group of
                 // fields per column.
-                Ajouter(variable, max);
+                Ajouter(variable, nb_colonnes);
 
                 // Row 0 is the header row with the names, and row j (from 1 up) holds sample j-1.
                 // Hence max_sample + 1 passes.
@@ -65,7 +65,7 @@ namespace EnregistrementIxsato
                         for (int i = 0; i < carac.Nb_repetition; i++)
                         {
                             
-                            string tempString = "";
+                            string texte_cellule = "";
 
                             // ENTETE (1ere ligne)
                             if (j == 0)
@@ -78,7 +78,7 @@ namespace EnregistrementIxsato
                                     // definitions so the column count still matches.
                                     Variable_entete(variable, carac);
                                     if (carac.Nom == null) carac.Nom = "";
-                                    tempString = carac.Nom;
+                                    texte_cellule = carac.Nom;
                                 }
                                 else
                                 {
@@ -90,13 +90,13 @@ namespace EnregistrementIxsato
                             {
                                 // Characteristics with fewer samples than max_sample write empty
                                 // cells in the remaining rows.
-                                tempString = carac.Get(j-1, i);
+                                texte_cellule = carac.Get(j-1, i);
                             }
                             
                             
                             // Every cell is written, even empty ones, so the columns stay aligned
                             // across rows.
-                            Ajouter(texteContinu, tempString);
+                            Ajouter(texteContinu, texte_cellule);
                         }
                     }
                     file.WriteLine("TABLEUR" + texteContinu);
@@ -133,32 +133,32 @@ namespace EnregistrementIxsato
         /// Enregistre la serie de valeur associée à une caractéristique
         /// </summary>
         /// <param name="chaine"></param>
-        /// <param name="ech"></param>
-        private static void Variable_entete(StringBuilder chaine, Caracteristique ech)
+        /// <param name="carac"></param>
+        private static void Variable_entete(StringBuilder chaine, Caracteristique carac)
         {
-            if (ech.Nom == null) ech.Nom = "";
+            if (carac.Nom == null) carac.Nom = "";
             // Semicolons are removed from the name because they are the field separator; the
             // cleaned name is also stored back, so the header row shows it too.
-            ech.Nom = ech.Nom.Replace(";", "");
+            carac.Nom = carac.Nom.Replace(";", "");
             Ajouter(chaine, "nouvelle");
-            Ajouter(chaine, ech.Nom);
-            Ajouter(chaine, ech.Cible);
-            Ajouter(chaine, ech.Largeur_colonne);
-            Ajouter(chaine, ech.Nb_ligne);
-            Ajouter(chaine, ech.Nb_repetition);
+            Ajouter(chaine, carac.Nom);
+            Ajouter(chaine, carac.Cible);
+            Ajouter(chaine, carac.Largeur_colonne);
+            Ajouter(chaine, carac.Nb_ligne);
+            Ajouter(chaine, carac.Nb_repetition);
             // A positive Ecart_type_ct fills both this field and the next; when it is not set,
             // this field gets -99999 and the next gets Tolerance_inertiel.
-            if (ech.Ecart_type_ct > 0) Ajouter(chaine, ech.Ecart_type_ct);
+            if (carac.Ecart_type_ct > 0) Ajouter(chaine, carac.Ecart_type_ct);
             else Ajouter(chaine, "-99999");
-            if (ech.Ecart_type_ct > 0) Ajouter(chaine, ech.Ecart_type_ct);
-            else Ajouter(chaine, ech.Tolerance_inertiel);
-            Ajouter(chaine, ech.Tolerance_min);
-            Ajouter(chaine, ech.Tolerance_max);
-            Ajouter(chaine, ech.Type);
+            if (carac.Ecart_type_ct > 0) Ajouter(chaine, carac.Ecart_type_ct);
+            else Ajouter(chaine, carac.Tolerance_inertiel);
+            Ajouter(chaine, carac.Tolerance_min);
+            Ajouter(chaine, carac.Tolerance_max);
+            Ajouter(chaine, carac.Type);
             // Entete is written twice so the field count matches the blank definition, which has
             // two flags.
-            Ajouter(chaine, ech.Entete);
-            Ajouter(chaine, ech.Entete);
+            Ajouter(chaine, carac.Entete);
+            Ajouter(chaine, carac.Entete);
             Ajouter(chaine, 4);
         }
         /// <summary>
