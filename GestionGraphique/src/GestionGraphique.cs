@@ -15,8 +15,7 @@ public class GestionGraphique
 	{
         if (chartarea == null)
         {
-            GestionGraphique gg0 = new GestionGraphique();
-            return gg0;
+            return new GestionGraphique();
         }
         
         // An unset limit is taken from the axis being formatted.
@@ -190,12 +189,11 @@ public class GestionGraphique
         max += pas / 10;
 
 
-        double nbChiffre1;
-        nbChiffre1 = Math.Round(-Math.Log10(pas), 0);
+        double nbChiffre1 = Math.Round(-Math.Log10(pas), 0);
 
         // First guess: the power of ten closest to range/nbPoint in log scale. Example: 7/10 =
         // 0.7, and -log10(0.7) ≈ 0.155 rounds to 0, so the step is 1.
-        Double pasNouveau = Math.Pow(10, -nbChiffre1);
+        double pasNouveau = Math.Pow(10, -nbChiffre1);
 
         for (int i = 1; i <= 4; i++)
         {
@@ -318,19 +316,19 @@ public class GestionGraphique
 
     public static void Valider_graphique(Chart chart)
     {
-        bool invalide = true;
+        bool valide = true;
         
         foreach (ChartArea ca in chart.ChartAreas)
         {
-            // Despite its name, invalide becomes false as soon as any axis limit lies outside
-            // ±1E100, and only then does the full check run.
+            // valide becomes false as soon as any axis limit lies outside ±1E100, and only then
+            // does the full check run.
             if (!(Is_valid(ca.AxisX.Maximum) & Is_valid(ca.AxisX.Minimum) & Is_valid(ca.AxisY.Maximum) & Is_valid(ca.AxisY.Minimum)))
             {
-                invalide = false;
+                valide = false;
             }
         }
 
-        if (!invalide)
+        if (!valide)
         {
             Valider_graphique_full(chart);
         }
