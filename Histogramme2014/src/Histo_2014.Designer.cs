@@ -4,13 +4,10 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Math_Stat_C;
 using Meta.Numerics.Statistics;
-using Microsoft.VisualBasic;
 using static Math_Stat_C.Capabilite;
-using static Histogramme2014.Histo_2014;
 
 namespace Histogramme2014
 {
-	[Microsoft.VisualBasic.CompilerServices.DesignerGenerated()]
 	public partial class Histo_2014 : System.Windows.Forms.UserControl
 	{
 		
@@ -148,21 +145,7 @@ namespace Histogramme2014
             ResumeLayout(false);
         }
 
-        private System.Windows.Forms.DataVisualization.Charting.Chart _chart1;
-
-        private System.Windows.Forms.DataVisualization.Charting.Chart chart1
-        {
-            get
-            {
-                return _chart1;
-            }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            set
-            {
-               
-                _chart1 = value;
-            }
-        }
+        private System.Windows.Forms.DataVisualization.Charting.Chart chart1;
     }
 
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -8,11 +7,8 @@ using System.Windows.Forms.DataVisualization.Charting;
 using Math_Stat_C;
 using Meta.Numerics.Statistics;
 using Meta.Numerics.Statistics.Distributions;
-using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 using static Math_Stat_C.Capabilite;
 using elli_design;
-using static Histogramme2014.Histo_2014;
 using static GestionGraphique;
 using static Math_Stat_C.Histogramme;
 
@@ -133,7 +129,7 @@ namespace Histogramme2014
 			InitializeComponent();
 			// This creates i+1 entries, indices 0 to i, each holding an empty sample.
 			don = new Hist_A_donner[i + 1];
-			for (int j = i, loopTo = 0; j >= loopTo; j -= 1)
+			for (int j = i; j >= 0; j -= 1)
 				don[j] = new Hist_A_donner();
 
 			//Initialisations supplémentaires
@@ -169,9 +165,9 @@ namespace Histogramme2014
 
 		public void Statistique_descriptive()
 		{
-			SD1 = new SD[Enumerable.Count(don) - 1 + 1];
+			SD1 = new SD[don.Length];
 
-			for (int i = 0, loopTo = Enumerable.Count(don) - 1; i <= loopTo; i += 1)
+			for (int i = 0; i < don.Length; i += 1)
 			{
 				// The loop stops at the first null entry; later entries keep all-zero statistics.
 				if (don[i] == null || don[i].Tableau is null)
@@ -179,78 +175,77 @@ namespace Histogramme2014
 				var data = new List<double>();
 				// There are 21 slots, the most classes the layout loop can create.
 				SD1[i].His = new Don_hist[21];
-				ref var withBlock = ref SD1[i];
+				ref var stat = ref SD1[i];
 				if (don[i].Tableau.Count > 0)
 				{
-					withBlock.nb_valeur = don[i].Tableau.Count;
+					stat.nb_valeur = don[i].Tableau.Count;
 					data = don[i].Tableau.ToList();
 					if (don[i].Tableau.Count == 1)
 					{
-						withBlock.Moy = don[i].Tableau.ElementAtOrDefault(0);
+						stat.Moy = don[i].Tableau.ElementAtOrDefault(0);
 						// A single value has no spread, so sig is set to 0.01 to keep the ±3 sig
 						// span used in trace_simple non-zero.
-						withBlock.sig = 0.01;
+						stat.sig = 0.01;
 					}
 					else
 					{
-						withBlock.Moy = don[i].Tableau.PopulationMean.Value;
-						withBlock.sig = Function_stat.STD(don[i].Tableau);
+						stat.Moy = don[i].Tableau.PopulationMean.Value;
+						stat.sig = Function_stat.STD(don[i].Tableau);
 					}
 
 					// Degrees of freedom are floored at 1 so both distributions can still be built
 					// for a single value.
-					var loi_student = new StudentDistribution(Math.Max(1, withBlock.nb_valeur - 1));
-					var loi_Khi2 = new ChiSquaredDistribution(Math.Max(1, withBlock.nb_valeur - 1));
+					var loi_student = new StudentDistribution(Math.Max(1, stat.nb_valeur - 1));
+					var loi_Khi2 = new ChiSquaredDistribution(Math.Max(1, stat.nb_valeur - 1));
 
-					if (withBlock.nb_valeur > 2)
+					if (stat.nb_valeur > 2)
 					{
 						// The half-width is sig / sqrt(n) times the Student quantile at left
 						// probability 0.975 with n-1 degrees of freedom.
-						withBlock.MoyMin = withBlock.Moy - loi_student.InverseLeftProbability(1d - (1d - 0.95) / 2d) * withBlock.sig / Math.Pow(withBlock.nb_valeur, 0.5d);
-						withBlock.MoyMax = withBlock.Moy + loi_student.InverseLeftProbability(1d - (1d - 0.95) / 2d) * withBlock.sig / Math.Pow(withBlock.nb_valeur, 0.5d);
+						stat.MoyMin = stat.Moy - loi_student.InverseLeftProbability(1d - (1d - 0.95) / 2d) * stat.sig / Math.Pow(stat.nb_valeur, 0.5d);
+						stat.MoyMax = stat.Moy + loi_student.InverseLeftProbability(1d - (1d - 0.95) / 2d) * stat.sig / Math.Pow(stat.nb_valeur, 0.5d);
 						// The spread bounds scale sig by sqrt((n-1)/q), where q is the chi-square
 						// quantile at 0.975 or 0.025 with n-1 degrees of freedom. For n = 10 these
 						// quantiles are about 19.02 and 2.70, giving factors of 0.69 and 1.83.
-						withBlock.SigMin = withBlock.sig * Math.Pow((withBlock.nb_valeur - 1d) / loi_Khi2.InverseLeftProbability(0.975), 0.5d);
-						withBlock.sigMax = withBlock.sig * Math.Pow((withBlock.nb_valeur - 1d) / loi_Khi2.InverseLeftProbability(0.025d), 0.5d);
-						withBlock.Min = (double)don[i].Tableau.Minimum;
-						withBlock.Max = (double)don[i].Tableau.Maximum;
-						var h12 = new Histogramme(data);
-						withBlock.résolution = h12.resolution;
+						stat.SigMin = stat.sig * Math.Pow((stat.nb_valeur - 1d) / loi_Khi2.InverseLeftProbability(0.975), 0.5d);
+						stat.sigMax = stat.sig * Math.Pow((stat.nb_valeur - 1d) / loi_Khi2.InverseLeftProbability(0.025d), 0.5d);
+						stat.Min = don[i].Tableau.Minimum;
+						stat.Max = don[i].Tableau.Maximum;
+						stat.résolution = new Histogramme(data).resolution;
 						// The target class count is the rounded square root of the count, capped
 						// at 15: 50 values give 7 and 400 give 15. It only feeds the width; the
 						// real count is rebuilt by the layout loop below.
-						withBlock.nb_classe = (int)Math.Round(Math.Sqrt(withBlock.nb_valeur));
-						if (withBlock.nb_classe > 15)
-							withBlock.nb_classe = 15;
-						if (withBlock.résolution != 0d)
+						stat.nb_classe = (int)Math.Round(Math.Sqrt(stat.nb_valeur));
+						if (stat.nb_classe > 15)
+							stat.nb_classe = 15;
+						if (stat.résolution != 0d)
 						{
 							// The class width is a whole number of resolution steps. Example: a
 							// range of 0.7 with 7 classes and resolution 0.01 gives 10 steps, so
 							// the width is 0.1. When rounding gives zero steps, the width falls
 							// back to one step.
-							var I = Math.Round((withBlock.Max - withBlock.Min) / withBlock.nb_classe / withBlock.résolution);
+							var I = Math.Round((stat.Max - stat.Min) / stat.nb_classe / stat.résolution);
 							if (I > 0d)
 							{
-								withBlock.Largeur = withBlock.résolution * I;
+								stat.Largeur = stat.résolution * I;
 							}
 							else
 							{
-								withBlock.Largeur = withBlock.résolution;
+								stat.Largeur = stat.résolution;
 							}
 						}
 						else
 						{
 							// With zero resolution, the width is one twentieth of the LSS - LSI
 							// span.
-							withBlock.Largeur = (don[i].LSS - don[i].LSI) / 20d;
+							stat.Largeur = (don[i].LSS - don[i].LSI) / 20d;
 						}
 
-						Array.Clear(withBlock.His, 0, 20);
-						withBlock.nb_classe = 0;
+						Array.Clear(stat.His, 0, 20);
+						stat.nb_classe = 0;
 						// Starting half a resolution below Min puts values that lie on the
 						// resolution grid inside the classes rather than on their edges.
-						var limiteInf = withBlock.Min - withBlock.résolution / 2d;
+						var limiteInf = stat.Min - stat.résolution / 2d;
 						var sort = false;
 						do
 						{
@@ -262,17 +257,17 @@ namespace Histogramme2014
 							// gives eight classes with overhangs of 0.005 on the left and 0.095 on
 							// the right. Four shifts give a start of 9.955 and overhangs of 0.045
 							// and 0.055.
-							var milieu_classeActu = limiteInf + withBlock.Largeur / 2d + withBlock.Largeur * withBlock.nb_classe;
-							withBlock.His[withBlock.nb_classe].Milieu = milieu_classeActu;
-							withBlock.nb_classe++;
-							if (withBlock.His[withBlock.nb_classe - 1].Milieu + withBlock.Largeur / 2d > withBlock.Max || withBlock.nb_classe == 21)
+							var milieu_classeActu = limiteInf + stat.Largeur / 2d + stat.Largeur * stat.nb_classe;
+							stat.His[stat.nb_classe].Milieu = milieu_classeActu;
+							stat.nb_classe++;
+							if (stat.His[stat.nb_classe - 1].Milieu + stat.Largeur / 2d > stat.Max || stat.nb_classe == 21)
 							{
-								var dep_a_droite = withBlock.His[withBlock.nb_classe - 1].Milieu + withBlock.Largeur / 2d - withBlock.Max;
-								var dep_a_gauche = withBlock.Min - (withBlock.His[0].Milieu - withBlock.Largeur / 2d);
-								if (dep_a_droite - dep_a_gauche >= 2d * withBlock.résolution)
+								var dep_a_droite = stat.His[stat.nb_classe - 1].Milieu + stat.Largeur / 2d - stat.Max;
+								var dep_a_gauche = stat.Min - (stat.His[0].Milieu - stat.Largeur / 2d);
+								if (dep_a_droite - dep_a_gauche >= 2d * stat.résolution)
 								{
-									limiteInf -= withBlock.résolution;
-									withBlock.nb_classe = 0;
+									limiteInf -= stat.résolution;
+									stat.nb_classe = 0;
 								}
 								else
 								{
@@ -283,44 +278,44 @@ namespace Histogramme2014
 									break;
 							}
 						}
-						while (!false);
+						while (true);
 						double u;
 						foreach (var x in don[i].Tableau)
 						{
 							// The class index is floor((x - limiteInf) / Largeur); values below the
 							// first class are forced into it, and values past the last class, when
 							// the layout stopped at 21 classes before Max, into that one.
-							u = (x - limiteInf) / withBlock.Largeur;
+							u = (x - limiteInf) / stat.Largeur;
 							var Z = (int)Math.Floor(u);
 							if (Z < 0)
 								Z = 0;
-							if (Z > withBlock.nb_classe - 1)
-								Z = withBlock.nb_classe - 1;
-							withBlock.His[Z].Nb += 1;
+							if (Z > stat.nb_classe - 1)
+								Z = stat.nb_classe - 1;
+							stat.His[Z].Nb += 1;
 						}
 					}
-					else if (withBlock.nb_valeur == 1d)
+					else if (stat.nb_valeur == 1d)
 					{
-						withBlock.MoyMin = don[i].Tableau.ElementAtOrDefault(0);
-						withBlock.MoyMax = don[i].Tableau.ElementAtOrDefault(0);
-						withBlock.SigMin = Math.Abs(don[i].Tableau.ElementAtOrDefault(0) / 2d);
-						withBlock.sigMax = Math.Abs(don[i].Tableau.ElementAtOrDefault(0) / 2d);
-						withBlock.Min = don[i].Tableau.ElementAtOrDefault(0);
-						withBlock.Max = don[i].Tableau.ElementAtOrDefault(0);
-						withBlock.résolution = Math.Abs(don[i].Tableau.ElementAtOrDefault(0) / 2d);
-						withBlock.nb_classe = 1;
-						withBlock.Largeur = Math.Abs(don[i].Tableau.ElementAtOrDefault(0) / 2d);
-						Array.Clear(withBlock.His, 0, 20);
-						withBlock.nb_classe = 0;
-						withBlock.His[0].Nb = 1;
+						stat.MoyMin = don[i].Tableau.ElementAtOrDefault(0);
+						stat.MoyMax = don[i].Tableau.ElementAtOrDefault(0);
+						stat.SigMin = Math.Abs(don[i].Tableau.ElementAtOrDefault(0) / 2d);
+						stat.sigMax = Math.Abs(don[i].Tableau.ElementAtOrDefault(0) / 2d);
+						stat.Min = don[i].Tableau.ElementAtOrDefault(0);
+						stat.Max = don[i].Tableau.ElementAtOrDefault(0);
+						stat.résolution = Math.Abs(don[i].Tableau.ElementAtOrDefault(0) / 2d);
+						stat.nb_classe = 1;
+						stat.Largeur = Math.Abs(don[i].Tableau.ElementAtOrDefault(0) / 2d);
+						Array.Clear(stat.His, 0, 20);
+						stat.nb_classe = 0;
+						stat.His[0].Nb = 1;
 					}
 					else
 					{
 						// This branch is reached for exactly two values. His is dropped and
 						// nb_classe stays 0, so trace_simple draws one column at the first value.
-						withBlock.His = null;
-						withBlock.Min = (double)don[i].Tableau.Minimum;
-						withBlock.Max = (double)don[i].Tableau.Maximum;
+						stat.His = null;
+						stat.Min = don[i].Tableau.Minimum;
+						stat.Max = don[i].Tableau.Maximum;
 					}
 				}
 			}
@@ -374,7 +369,7 @@ namespace Histogramme2014
 			int max_comp;
 			int nbetude = 0;
 
-			for (int n = 0, loopTo = Enumerable.Count(don) - 1; n <= loopTo; n += 1)
+			for (int n = 0; n < don.Length; n += 1)
 			{
 				if (don[n] != null)
 				{
@@ -386,7 +381,7 @@ namespace Histogramme2014
 			// i counts the drawn samples and names the areas, so area i is the i-th non-empty
 			// entry, while n indexes don and SD1.
 			int i = 0;
-			for (int n = 0, loopTo1 = Enumerable.Count(don) - 1; n <= loopTo1; n += 1)
+			for (int n = 0; n < don.Length; n += 1)
 			{
 				if (don[n] != null)
 				{
@@ -397,22 +392,22 @@ namespace Histogramme2014
 						// Areas are stacked vertically, and px is the top of each area. Each area
 						// gets 90/nbetude percent of the height and starts at 8 + i*88/nbetude.
 						// With two samples, the tops are at 8 and 52 and the height is 45.
-						px = 8f + i * 88f / (float)nbetude;
+						px = 8f + i * 88f / nbetude;
 						py = 90f / nbetude;
 						chart1.ChartAreas[i].Position = new ElementPosition(5.0f, px, 90.0f, py);
 						serie = don[n].Nom;
 						if (serie == null)
 							serie = "M" + i;
 						int v = 0;
-						string gg = serie ?? "";
+						string nom_unique = serie ?? "";
 						// Chart series names must be unique, so a repeated Nom gets the suffix _1,
 						// _2 and so on.
-						while (chart1.Series.IndexOf(gg) > -1)
+						while (chart1.Series.IndexOf(nom_unique) > -1)
 						{
 							v++;
-							gg = serie + "_" + v;
+							nom_unique = serie + "_" + v;
 						}
-						serie = gg;
+						serie = nom_unique;
 						chart1.Series.Add(serie);
 						// Colours cycle through the first seven palette entries.
 						chart1.Series[serie].Color = design.palette_color[i % 7];
@@ -430,13 +425,13 @@ namespace Histogramme2014
 						}
 						else
 						{
-							for (int j = 0, loopTo2 = SD1[n].nb_classe - 1; j <= loopTo2; j += 1)
+							for (int j = 0; j < SD1[n].nb_classe; j += 1)
 							{
 								chart1.Series[serie].Points.AddXY(SD1[n].His[j].Milieu, SD1[n].His[j].Nb);
 								max_comp = Math.Max(max_comp, SD1[n].His[j].Nb);
 							}
 
-							if (Sans_courbe == false | (Sans_courbe == true & checkbox1.Checked == true))
+							if (!Sans_courbe | (Sans_courbe & checkbox1.Checked))
 							{
 								serie = "G" + i;
 								chart1.Series.Add(serie);
@@ -448,9 +443,7 @@ namespace Histogramme2014
 
 
 								var data = don[n].Tableau.ToList();
-								var CC = new Capabilite(data, type_Distrib, true);
-								var CX = new List<double>();
-								var CY = new List<double>();
+								var capabilite = new Capabilite(data, type_Distrib, true);
 
 								double surface;
 								switch (type_Distrib)
@@ -460,32 +453,26 @@ namespace Histogramme2014
 										// counts. For example, 50 values in classes 0.1 wide give
 										// an area of 5.
 										surface = SD1[n].nb_valeur * SD1[n].Largeur;
-										CC.tableau_trace_courbe(surface);
-										CX = CC.CX;
-										CY = CC.CY;
-										chart1.Series[serie].Points.DataBindXY(CX, CY);
+										capabilite.tableau_trace_courbe(surface);
+										chart1.Series[serie].Points.DataBindXY(capabilite.CX, capabilite.CY);
 										break;
 									case type_distrib.log3:
 										// courbe_log3 takes the class width and scales to counts
 										// itself.
 										surface = SD1[n].Largeur;
-										CC.tableau_trace_courbe(surface);
-										CX = CC.CX;
-										CY = CC.CY;
-										chart1.Series[serie].Points.DataBindXY(CX, CY);
+										capabilite.tableau_trace_courbe(surface);
+										chart1.Series[serie].Points.DataBindXY(capabilite.CX, capabilite.CY);
 										break;
 									case type_distrib.Weibull3:
 										surface = SD1[n].nb_valeur * SD1[n].Largeur;
-										CC.tableau_trace_courbe(surface);
-										CX = CC.CX;
-										CY = CC.CY;
-										chart1.Series[serie].Points.DataBindXY(CX, CY);
+										capabilite.tableau_trace_courbe(surface);
+										chart1.Series[serie].Points.DataBindXY(capabilite.CX, capabilite.CY);
 										break;
 								}
 							}
 						}
 
-						if (Sans_courbe == false | (Sans_courbe == true & checkbox1.Checked == true))
+						if (!Sans_courbe | (Sans_courbe & checkbox1.Checked))
 						{
 							if (don[n].Tableau.Count > 1)
 							{
@@ -505,7 +492,7 @@ namespace Histogramme2014
 							}
 						}
 
-						if (dessine_limites == true)
+						if (dessine_limites)
 						{
 							// cible draws both LSI and LSS, Max draws only LSS, Min draws only
 							// LSI, and rien draws nothing.
@@ -573,7 +560,7 @@ namespace Histogramme2014
 			// data, the mean ±3 sig, three class widths beyond the data, and any limit not equal
 			// to double.MaxValue.
 			double xmin = double.MaxValue, xmax = double.MinValue;
-			for (int n = 0, loopTo3 = Enumerable.Count(don) - 1; n <= loopTo3; n += 1)
+			for (int n = 0; n < don.Length; n += 1)
 			{
 				{
 					if (don[n] != null)
@@ -587,7 +574,7 @@ namespace Histogramme2014
 							xmin = Math.Min(xmin, SD1[n].Moy - 3 * SD1[n].sig);
 							xmin = Math.Min(xmin, don[n].Tableau.Minimum - 3 * SD1[n].Largeur);
 							xmax = Math.Max(xmax, SD1[n].Max);
-							if (don[n].LSS != double.MaxValue & don[n].LSS != double.MaxValue)
+							if (don[n].LSS != double.MaxValue)
 								xmax = Math.Max(xmax, don[n].LSS);
 
 							xmax = Math.Max(xmax, SD1[n].Moy + 3 * SD1[n].sig);
@@ -598,7 +585,7 @@ namespace Histogramme2014
 			}
 
 			// Only the first nbetude areas exist, one per drawn sample.
-			for (int n = 0, loopTo4 = nbetude - 1; n <= loopTo4; n += 1)
+			for (int n = 0; n < nbetude; n += 1)
 			{
 				Format_graphique(xmin, xmax, 10, chart1.ChartAreas[n], chart1, true);
 				chart1.ChartAreas[n].AxisX.MajorGrid.Enabled = false;
@@ -635,10 +622,8 @@ namespace Histogramme2014
 					chart1.ChartAreas[0].AxisX.Enabled = AxisEnabled.False;
 					chart1.ChartAreas[0].AxisY.Enabled = AxisEnabled.False;
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					ProjectData.SetProjectError(ex);
-					ProjectData.ClearProjectError();
 				}
 			}
 		}
@@ -653,7 +638,7 @@ namespace Histogramme2014
 				int max_comp;
 				// Unlike trace_simple, this draws every entry without a null or empty check. All
 				// areas get the same position, so they overlap.
-				for (int n = 0, loopTo = Enumerable.Count(don) - 1; n <= loopTo; n += 1)
+				for (int n = 0; n < don.Length; n += 1)
 				{
 					max_comp = int.MinValue;
 					chart1.ChartAreas.Add(n.ToString());
@@ -666,7 +651,7 @@ namespace Histogramme2014
 					chart1.Series[serie].ChartArea = n.ToString();
 					chart1.Series[serie].ChartType = SeriesChartType.Column;
 					double u;
-					for (int j = 0, loopTo1 = SD1[n].nb_classe - 1; j <= loopTo1; j += 1)
+					for (int j = 0; j < SD1[n].nb_classe; j += 1)
 					{
 						chart1.Series[serie].Points.AddXY(SD1[n].His[j].Milieu, SD1[n].His[j].Nb);
 						max_comp = Math.Max(max_comp, SD1[n].His[j].Nb);
@@ -714,7 +699,7 @@ namespace Histogramme2014
 					chart1.Series[serie].Points.AddXY(SD1[n].Moy, max_comp + 1);
 					chart1.Series[serie].IsVisibleInLegend = false;
 
-					if (dessine_limites == true)
+					if (dessine_limites)
 					{
 						switch (don[n].type_de_cote)
 						{
