@@ -8,7 +8,6 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
-using System.Threading;
 using System.Web;
 using System.Windows.Forms;
 using System.Xml;
@@ -157,8 +156,8 @@ public class askLicence : El_protect.EllipseProtect
 		TopMost = true;
 		OldLicencesPanel.Visible = false;
 		init = true;
-		langues langues3 = GestionLangues.GestionLangues.lit_langue();
-		if (langues3 == langues.francais)
+		langues langue = GestionLangues.GestionLangues.lit_langue();
+		if (langue == langues.francais)
 		{
 			RadioButton_français.Checked = true;
 			RadioButton_anglais.Checked = false;
@@ -170,16 +169,16 @@ public class askLicence : El_protect.EllipseProtect
 		}
 		init = false;
 		Dictionary<string, string> licenceSettings = CFRCompliance.LoggedWatcher.Instance.GetLicenceSettings();
-		string value;
-		// A missing key leaves value null, which a TextBox shows as empty.
-		licenceSettings.TryGetValue(Username, out value);
-		UserNameTxtBox.Text = value;
-		string value2;
-		licenceSettings.TryGetValue(Password, out value2);
+		string userName;
+		// A missing key leaves userName null, which a TextBox shows as empty.
+		licenceSettings.TryGetValue(Username, out userName);
+		UserNameTxtBox.Text = userName;
+		string password;
+		licenceSettings.TryGetValue(Password, out password);
 		if (protect.IsLicenceOK() && CFRCompliance.LoggedWatcher.Instance.IsUserServer())
 		{
 			BorrowPanel.Visible = true;
-			if (langues3 == langues.francais)
+			if (langue == langues.francais)
 			{
 				ValidateBtn.Text = "Modifier";
 			}
@@ -189,15 +188,15 @@ public class askLicence : El_protect.EllipseProtect
 			}
 		}
 		// The password is decrypted only when present; a missing key leaves the box empty.
-		if (value2 != null)
+		if (password != null)
 		{
-			CodeTxtBox.Text = EllipseProtect.Crypt.DecryptString(value2);
+			CodeTxtBox.Text = EllipseProtect.Crypt.DecryptString(password);
 		}
-		string value3;
+		string serverAddress;
 		// A saved server address overrides APIPrefixAddress before it is shown.
-		if (licenceSettings.TryGetValue("ServerAddress", out value3))
+		if (licenceSettings.TryGetValue("ServerAddress", out serverAddress))
 		{
-			APIPrefixAddress = value3;
+			APIPrefixAddress = serverAddress;
 		}
 		ServeurTxt.Text = APIPrefixAddress;
 	}
@@ -333,49 +332,48 @@ public class askLicence : El_protect.EllipseProtect
 		// Disabled while saving and re-enabled on every exit path, including the failed coherence
 		// check.
 		ValidateBtn.Enabled = false;
-		string text = ProxyTxtBox.Text;
+		string proxy = ProxyTxtBox.Text;
 		if (!VerifyCoherentValues())
 		{
 			ValidateBtn.Enabled = true;
 			return;
 		}
-		string text2 = ServeurTxt.Text;
-		ConfigLicenceServer(text2);
-		string text3 = UserNameTxtBox.Text;
-		string value = CodeTxtBox.Text;
-		if (text3.Length > 0)
+		string serverAddress = ServeurTxt.Text;
+		ConfigLicenceServer(serverAddress);
+		string userName = UserNameTxtBox.Text;
+		string password = CodeTxtBox.Text;
+		if (userName.Length > 0)
 		{
-			bool flag = SetServerAuth(text3, value);
-			bool num = El_protect.EllipseProtect.SaveLocalUserAuths(text3, value, text2);
+			bool serverAuthSaved = SetServerAuth(userName, password);
+			bool localAuthSaved = El_protect.EllipseProtect.SaveLocalUserAuths(userName, password, serverAddress);
 			// Credentials are written to two stores; the error label shows only when both writes
 			// fail, and is hidden again once one succeeds.
-			ErrorSaveAuthsLbl.Visible = !flag && !num;
+			ErrorSaveAuthsLbl.Visible = !serverAuthSaved && !localAuthSaved;
 			Dictionary<string, string> licenceSettings = CFRCompliance.LoggedWatcher.Instance.GetLicenceSettings();
 			// The password is encrypted before it goes into licence settings; the constructor
 			// decrypts it when reading back.
-			value = EllipseProtect.Crypt.EncryptString(value);
-			licenceSettings["Password"] = value;
-			licenceSettings["Username"] = text3;
+			password = EllipseProtect.Crypt.EncryptString(password);
+			licenceSettings[Password] = password;
+			licenceSettings[Username] = userName;
 			CFRCompliance.LoggedWatcher.Instance.SetLicenceSettings(licenceSettings);
 			// Non-empty proxy that differs from the config file sets it; an empty one that differs
 			// clears it; an unchanged value touches nothing.
-			if (text.Length > 0 && text != GetProxyFromDoc())
+			if (proxy.Length > 0 && proxy != GetProxyFromDoc())
 			{
-				SetProxy(text);
+				SetProxy(proxy);
 			}
-			else if (text != GetProxyFromDoc())
+			else if (proxy != GetProxyFromDoc())
 			{
 				El_protect.EllipseProtect.UnsetProxy();
 			}
-			AskLicenceEventArgs askLicenceEventArgs = new AskLicenceEventArgs();
-			OnValidateAskLicence(askLicenceEventArgs);
+			OnValidateAskLicence(new AskLicenceEventArgs());
 		}
 		else
 		{
 			// An empty user name clears the saved credentials and raises no ValidateAskLicence
 			// event.
 			UnsetServerAuth();
-			if (text != GetProxyFromDoc())
+			if (proxy != GetProxyFromDoc())
 			{
 				El_protect.EllipseProtect.UnsetProxy();
 			}
@@ -392,10 +390,10 @@ public class askLicence : El_protect.EllipseProtect
 
 	private bool VerifyCoherentValues()
 	{
-		string text = UserNameTxtBox.Text;
-		string text2 = CodeTxtBox.Text;
+		string userName = UserNameTxtBox.Text;
+		string password = CodeTxtBox.Text;
 		// A password without a user name is refused; a user name without a password is allowed.
-		if (text.Length == 0 && text2.Length != 0)
+		if (userName.Length == 0 && password.Length != 0)
 		{
 			MessageBox.Show("Renseignez le nom et le mot de passe de l'utilisateur!", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			return false;
@@ -408,14 +406,12 @@ public class askLicence : El_protect.EllipseProtect
 		try
 		{
 			Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-			string value = name;
 			AppSettingsSection appSettings = configuration.AppSettings;
 			// Remove before Add so the key holds only the new value.
 			appSettings.Settings.Remove(Username);
-			appSettings.Settings.Add(Username, value);
-			value = EllipseProtect.Crypt.EncryptString(code);
+			appSettings.Settings.Add(Username, name);
 			appSettings.Settings.Remove(Password);
-			appSettings.Settings.Add(Password, value);
+			appSettings.Settings.Add(Password, EllipseProtect.Crypt.EncryptString(code));
 			configuration.Save(ConfigurationSaveMode.Modified);
 			// Refreshes the cached section so later reads through ConfigurationManager see the
 			// saved values.
@@ -513,9 +509,9 @@ public class askLicence : El_protect.EllipseProtect
 		// settings and APIPrefixAddress take the new value; otherwise they keep the old one.
 		if (address != APIPrefixAddress)
 		{
-			bool flag = SetServerAddress(address);
-			bool num = LocalSaveServerAddress(address);
-			if (flag && num)
+			bool addressSaved = SetServerAddress(address);
+			bool localAddressSaved = LocalSaveServerAddress(address);
+			if (addressSaved && localAddressSaved)
 			{
 				Dictionary<string, string> licenceSettings = CFRCompliance.LoggedWatcher.Instance.GetLicenceSettings();
 				if (licenceSettings.ContainsKey("ServerAddress"))
@@ -535,15 +531,15 @@ public class askLicence : El_protect.EllipseProtect
 
 	private void ServeurTxt_Leave(object sender, EventArgs e)
 	{
-		string text = ServeurTxt.Text;
-		if (text.Length == 0)
+		string address = ServeurTxt.Text;
+		if (address.Length == 0)
 		{
 			MessageBox.Show("Veuillez renseignez une adresse de serveur !", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			// Empty or non-absolute addresses revert to APIPrefixAddress, so validation always
 			// reads a well-formed URL.
 			ServeurTxt.Text = APIPrefixAddress;
 		}
-		else if (!Uri.IsWellFormedUriString(text, UriKind.Absolute))
+		else if (!Uri.IsWellFormedUriString(address, UriKind.Absolute))
 		{
 			MessageBox.Show("L'adresse du serveur n'est pas une url valide !", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			ServeurTxt.Text = APIPrefixAddress;
@@ -555,10 +551,9 @@ public class askLicence : El_protect.EllipseProtect
 		try
 		{
 			Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-			string value = address;
 			AppSettingsSection appSettings = configuration.AppSettings;
 			appSettings.Settings.Remove("ServerAddress");
-			appSettings.Settings.Add("ServerAddress", value);
+			appSettings.Settings.Add("ServerAddress", address);
 			configuration.Save(ConfigurationSaveMode.Modified);
 			ConfigurationManager.RefreshSection("appSettings");
 			return true;
@@ -626,7 +621,6 @@ public class askLicence : El_protect.EllipseProtect
 		{
 			langue = langues.francais;
 			GestionLangues.GestionLangues.enregistre_langue(langue);
-			_ = Thread.CurrentThread.CurrentUICulture;
 			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(askLicence));
 			componentResourceManager.ApplyResources(this, "$this");
 			GestionLangues.GestionLangues.applyResources(componentResourceManager, Controls);
@@ -636,11 +630,10 @@ public class askLicence : El_protect.EllipseProtect
 		{
 			langue = langues.anglais;
 			GestionLangues.GestionLangues.enregistre_langue(langue);
-			_ = Thread.CurrentThread.CurrentUICulture;
-			ComponentResourceManager componentResourceManager2 = new ComponentResourceManager(typeof(askLicence));
-			componentResourceManager2.ApplyResources(this, "$this");
-			GestionLangues.GestionLangues.applyResources(componentResourceManager2, Controls);
-			GestionLangues.GestionLangues.applyResources(componentResourceManager2, label10.TopLevelControl.Controls);
+			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(askLicence));
+			componentResourceManager.ApplyResources(this, "$this");
+			GestionLangues.GestionLangues.applyResources(componentResourceManager, Controls);
+			GestionLangues.GestionLangues.applyResources(componentResourceManager, label10.TopLevelControl.Controls);
 		}
 		// Reapplying resources resets control texts, so the borrow panel and validate button text
 		// are set again afterwards.
