@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Math_Stat_C;
-using Meta.Numerics.Statistics;
 using Meta.Numerics.Statistics.Distributions;
 using static Math_Stat_C.Capabilite;
 using elli_design;
 using static GestionGraphique;
-using static Math_Stat_C.Histogramme;
 
 namespace Histogramme2014
 {
