@@ -1,4 +1,3 @@
-using CFRCompliance;
 using El_protect;
 using GestionLangues;
 using System;
@@ -6,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.Diagnostics;
-using System.Drawing;
 using System.Linq;
 using System.Web;
 using System.Windows.Forms;
