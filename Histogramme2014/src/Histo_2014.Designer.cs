@@ -1,9 +1,4 @@
-using System.Diagnostics;
-using System.Drawing;
-using System.Windows.Forms;
-using System.Windows.Forms.DataVisualization.Charting;
 using Math_Stat_C;
-using Meta.Numerics.Statistics;
 using static Math_Stat_C.Capabilite;
 
 namespace Histogramme2014
