@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Meta.Numerics.Statistics;
 using Meta.Numerics.Statistics.Distributions;
-using GestionLangues;
 
 namespace Math_Stat_C
 {

@@ -1,6 +1,5 @@
 using Accord.Math;
 using Accord.Statistics;
-using Accord.Statistics.Distributions.Univariate;
 using System;
 using System.Collections.Generic;
 using System.Linq;

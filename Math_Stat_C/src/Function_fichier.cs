@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 using System.IO;
 
 namespace Math_Stat_C

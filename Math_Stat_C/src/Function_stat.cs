@@ -3,7 +3,6 @@ using Accord.Statistics;
 using Accord.Statistics.Models.Regression.Linear;
 using Accord.Statistics.Testing;
 using Meta.Numerics.Statistics;
-using Meta.Numerics.Statistics.Distributions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

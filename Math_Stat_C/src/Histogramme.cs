@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Accord.Statistics.Distributions.Univariate;
-using Accord.Statistics.Testing;
 using Accord.Statistics;
 using Accord.Math;
 namespace Math_Stat_C

@@ -1,7 +1,6 @@
 using System;
 using Accord.Statistics.Distributions.Univariate;
 using Accord.Statistics.Testing;
-using Accord.Statistics;
 
 namespace Math_Stat_C
 {//methode de calcul par kernel

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meta.Numerics.Statistics;
 using static Math_Stat_C.Function_stat;
 
 namespace Math_Stat_C

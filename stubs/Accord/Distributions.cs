@@ -1,6 +1,5 @@
 // Stand-in for Accord.NET's univariate distributions (Accord is not served here): only the members
 // the parts call, handing the computation on to MathNet.Numerics.
-using System;
 using System.Linq;
 using MathNet.Numerics.Distributions;
 

@@ -1,6 +1,5 @@
 // Stand-in for Accord.NET's simple linear regression (Accord is not served here): the fit is
 // handed on to MathNet.Numerics, the errors and R² are written from their definitions.
-using System;
 using System.Linq;
 using MathNet.Numerics;
 
