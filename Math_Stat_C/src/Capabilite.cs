@@ -347,7 +347,7 @@ namespace Math_Stat_C
         private void parametres_loi_Weibull3(List<double> tab)
         {
             double pold = double.MaxValue, pnew;
-            List<double> temp = new List<double>();
+            List<double> decalees = new List<double>();
             double mini = tab.Min();
             double eITC = Meta.Numerics.Statistics.Univariate.CorrectedStandardDeviation(tab);
             // The shift starts at the minimum minus two standard deviations, so every shifted
@@ -369,12 +369,12 @@ namespace Math_Stat_C
             pnew = 0.0;
             do
             {
-                temp.Clear();
+                decalees.Clear();
                 foreach (double d in tab)
                 {
-                    temp.Add(d - parametre_loi[2]);
+                    decalees.Add(d - parametre_loi[2]);
                 }
-                Meta.Numerics.Statistics.Distributions.WeibullFitResult resFit = Meta.Numerics.Statistics.Univariate.FitToWeibull(temp.ToList());
+                Meta.Numerics.Statistics.Distributions.WeibullFitResult resFit = Meta.Numerics.Statistics.Univariate.FitToWeibull(decalees.ToList());
                 parametre_loi[1] = resFit.Shape.Value;
                 parametre_loi[0] = resFit.Scale.Value;
                 p_value = resFit.GoodnessOfFit.Probability;
@@ -530,23 +530,23 @@ namespace Math_Stat_C
             p_H_Max_ech = 0;
             p_H_Min_ech = 0;
             //Echelle de l'axe reel
-            Sample temp = new Sample();
-            Sample temp2 = new Sample();
+            Sample z_reel = new Sample();
+            Sample z_theo = new Sample();
             foreach (double d in tab)
             {
                 // Plotting position (i+0.5)/n; with 10 values the first point sits at 0.05 and the
                 // last at 0.95.
-                F = (double)(i + 0.5) / (double)tab.Count;
+                F = (i + 0.5) / tab.Count;
                 F = n.InverseLeftProbability(F);
-                temp2.Add(F);
-                temp.Add(d);
+                z_theo.Add(F);
+                z_reel.Add(d);
                 add_Henry(d, F);
                 i++;
             }
-            ZtheoMax = temp2.Max();
-            ZtheoMin = temp2.Min();
-            ZrealMax = temp.Max();
-            ZrealMin = temp.Min();
+            ZtheoMax = z_theo.Max();
+            ZtheoMin = z_theo.Min();
+            ZrealMax = z_reel.Max();
+            ZrealMin = z_reel.Min();
         }
 
         private void calculs_loi_Weibull2()
@@ -559,21 +559,21 @@ namespace Math_Stat_C
             henry = new List<double[]>();
             p_H_Max_ech = 0.0;
             p_H_Min_ech = 0.0;
-            Sample temp = new Sample();
-            Sample temp2 = new Sample();
+            Sample z_reel = new Sample();
+            Sample z_theo = new Sample();
             foreach (double D in tab)
             {
-                F = (double)(i + 0.5) / tab.Count;
+                F = (i + 0.5) / tab.Count;
                 F = wb.InverseLeftProbability(F);
-                temp2.Add(F);
-                temp.Add(D);
+                z_theo.Add(F);
+                z_reel.Add(D);
                 add_Henry(D, F);
                 i++;
             }
-            ZtheoMax = temp2.Max();
-            ZtheoMin = temp2.Min();
-            ZrealMax = temp.Max();
-            ZrealMin = temp.Min();
+            ZtheoMax = z_theo.Max();
+            ZtheoMin = z_theo.Min();
+            ZrealMax = z_reel.Max();
+            ZrealMin = z_reel.Min();
         }
 
         private void calculs_loi_Weibull3()
@@ -586,23 +586,23 @@ namespace Math_Stat_C
             henry = new List<double[]>();
             p_H_Max_ech = 0;
             p_H_Min_ech = 0;
-            Sample temp = new Sample();
-            Sample temp2 = new Sample();
+            Sample z_reel = new Sample();
+            Sample z_theo = new Sample();
             foreach (double x in tab)
             {
-                D = (double)(i + 0.5) / tab.Count;
+                D = (i + 0.5) / tab.Count;
                 D = wb.InverseLeftProbability(D) + parametre_loi[2];
-                temp2.Add(D);
-                temp.Add(x);
+                z_theo.Add(D);
+                z_reel.Add(x);
                 add_Henry(x, D);
                 i++;
             }
             // Q50 is recomputed here, overwriting the value from calcul_les_Q.
             Q50 = wb.InverseLeftProbability(0.5) + parametre_loi[2];
-            ZtheoMax = temp2.Max();
-            ZtheoMin = temp2.Min();
-            ZrealMax = temp.Max();
-            ZrealMin = temp.Min();
+            ZtheoMax = z_theo.Max();
+            ZtheoMin = z_theo.Min();
+            ZrealMax = z_reel.Max();
+            ZrealMin = z_reel.Min();
         }
 
         private void calculs_noyaux()
@@ -615,31 +615,31 @@ namespace Math_Stat_C
             henry = new List<double[]>();
             p_H_Max_ech = 0;
             p_H_Min_ech = 0;
-            Sample temp = new Sample();
-            Sample temp2 = new Sample();
+            Sample z_reel = new Sample();
+            Sample z_theo = new Sample();
             foreach (double x in tab)
             {
-                D = (double)(i + 0.5) / tab.Count;
-                temp.Add(x);
-                // From 150 values on the kernel quantile is skipped; temp2 then holds the data,
+                D = (i + 0.5) / tab.Count;
+                z_reel.Add(x);
+                // From 150 values on the kernel quantile is skipped; z_theo then holds the data,
                 // but the stored Henry point still uses the raw position (i+0.5)/n.
                 if (tab.Count < 150)
                 {
                     D = noyaux.inverseprobability(D);
-                    temp2.Add(D);
+                    z_theo.Add(D);
                 }
                 else
                 {
-                    temp2.Add(x);
+                    z_theo.Add(x);
                 }
                 add_Henry(x, D);
                 i++;
             }
             Q50 = noyaux.inverseprobability(0.5);
-            ZtheoMax = temp2.Max();
-            ZtheoMin = temp2.Min();
-            ZrealMax = temp.Max();
-            ZrealMin = temp.Min();
+            ZtheoMax = z_theo.Max();
+            ZtheoMin = z_theo.Min();
+            ZrealMax = z_reel.Max();
+            ZrealMin = z_reel.Min();
         }
 
         private void calculs_forme()
@@ -650,22 +650,22 @@ namespace Math_Stat_C
             henry = new List<double[]>();
             p_H_Max_ech = 0;
             p_H_Min_ech = 0;
-            Sample temp = new Sample();
-            Sample temp2 = new Sample();
+            Sample z_reel = new Sample();
+            Sample z_theo = new Sample();
             foreach (double D in tab)
             {
-                F = (double)(i + 0.5) / tab.Count;
+                F = (i + 0.5) / tab.Count;
                 F = Function_stat.inverseprob_loiDF(F, parametre_loi[0], parametre_loi[1]);
-                temp2.Add(F);
-                temp.Add(D);
+                z_theo.Add(F);
+                z_reel.Add(D);
                 add_Henry(D, F);
                 i++;
             }
             Q50 = Function_stat.inverseprob_loiDF(0.5, parametre_loi[0], parametre_loi[1]);
-            ZtheoMax = temp2.Max();
-            ZtheoMin = temp2.Min();
-            ZrealMax = temp.Max();
-            ZrealMin = temp.Min();
+            ZtheoMax = z_theo.Max();
+            ZtheoMin = z_theo.Min();
+            ZrealMax = z_reel.Max();
+            ZrealMin = z_reel.Min();
         }
 
         private void calculs_log3()
@@ -678,22 +678,22 @@ namespace Math_Stat_C
             henry = new List<double[]>();
             p_H_Max_ech = 0.0;
             p_H_Min_ech = 0.0;
-            Sample temp = new Sample();
-            Sample temp2 = new Sample();
+            Sample z_reel = new Sample();
+            Sample z_theo = new Sample();
             foreach (double d in tab)
             {
-                F = (double)(i + 0.5) / tab.Count;
+                F = (i + 0.5) / tab.Count;
                 F = transforme_N_LN(n.InverseLeftProbability(F), parametre_loi[0], parametre_loi[1], parametre_loi[2]);
-                temp2.Add(F);
-                temp.Add(d);
+                z_theo.Add(F);
+                z_reel.Add(d);
                 add_Henry(d, F);
                 i++;
             }
             Q50 = transforme_N_LN(n.InverseLeftProbability(0.5), parametre_loi[0], parametre_loi[1], parametre_loi[2]);
-            ZtheoMax = temp2.Max();
-            ZtheoMin = temp2.Min();
-            ZrealMax = temp.Max();
-            ZrealMin = temp.Min();
+            ZtheoMax = z_theo.Max();
+            ZtheoMin = z_theo.Min();
+            ZrealMax = z_reel.Max();
+            ZrealMin = z_reel.Min();
         }
 
         private void calculs_rayleight()
@@ -706,21 +706,21 @@ namespace Math_Stat_C
             henry = new List<double[]>();
             p_H_Max_ech = 0;
             p_H_Min_ech = 0;
-            Sample temp = new Sample();
-            Sample temp2 = new Sample();
+            Sample z_reel = new Sample();
+            Sample z_theo = new Sample();
             foreach (double x in tab)
             {
-                D = (double)(i + 0.5) / tab.Count;
+                D = (i + 0.5) / tab.Count;
                 D = ray.InverseLeftProbability(D);
-                temp2.Add(D);
-                temp.Add(x);
+                z_theo.Add(D);
+                z_reel.Add(x);
                 add_Henry(x, D);
                 i++;
             }
-            ZtheoMax = temp2.Max();
-            ZtheoMin = temp2.Min();
-            ZrealMax = temp.Max();
-            ZrealMin = temp.Min();
+            ZtheoMax = z_theo.Max();
+            ZtheoMin = z_theo.Min();
+            ZrealMax = z_reel.Max();
+            ZrealMin = z_reel.Min();
             Q50 = ray.InverseLeftProbability(0.5);
         }
 

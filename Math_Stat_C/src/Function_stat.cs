@@ -885,7 +885,7 @@ namespace Math_Stat_C
                 // moving back one step.
                 double delta_dec = sam.StandardDeviation / 1000;
                 double newdec = sam.Minimum - (delta_dec / 2);
-                bool fainshing = false;
+                bool fini = false;
 
                 List<double> data_in = sam.ToList();
 
@@ -897,7 +897,7 @@ namespace Math_Stat_C
 
                 double Anderson1 = 0;
                 Function_stat.Anderson(data, ref Anderson1);
-                int num = 0;
+                int nb_pas = 0;
                 do
                 {
                     for (int i = 0; i < sam.Count; i++)
@@ -914,18 +914,18 @@ namespace Math_Stat_C
                     else
                     {
                         newdec += delta_dec;
-                        fainshing = true;
+                        fini = true;
                     }
-                    num++;
+                    nb_pas++;
                     // After 2000 steps without a decrease the search is abandoned. The shift is
                     // reset to the starting value and transformation_OK is cleared.
-                    if (num == 2e3)
+                    if (nb_pas == 2e3)
                     {
-                        fainshing = true;
+                        fini = true;
                     }
-                } while (fainshing == false);
+                } while (fini == false);
 
-                if (num == 2e3)
+                if (nb_pas == 2e3)
                 {
                     transformation_OK = false;
                     newdec = sam.Minimum - (delta_dec / 2);
