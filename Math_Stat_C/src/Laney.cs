@@ -43,7 +43,7 @@ namespace Math_Stat_C
 
             foreach (int pop in population)
             {
-                p_laney.Add((double)non_conforme[i]/(double)pop); //on calcule le ratio des pièces non conformes
+                p_laney.Add((double)non_conforme[i]/pop); //on calcule le ratio des pièces non conformes
                 i++;
             }
 
@@ -65,7 +65,7 @@ namespace Math_Stat_C
                 {
                     foreach (int pop in population)
                     {
-                        val = (Math.Pow(pb * (1 - pb) / (double)pop, 0.5)); //on parts du principe que  l'arrête du rectangle en pratique et en théorique sont identiques
+                        val = (Math.Pow(pb * (1 - pb) / pop, 0.5)); //on parts du principe que  l'arrête du rectangle en pratique et en théorique sont identiques
                         sigma_p.Add(val);
                         Z.Add((p_laney[i] - pb) / sigma_p[i]);
                         if (i > 0)
@@ -79,10 +79,10 @@ namespace Math_Stat_C
                 {
                     foreach (int pop in population)
                     {
-                        double p1 = (double)non_conforme[i] / (double)pop;
-                        val = (Math.Pow(p1 * (1 - p1) / (double)pop, 0.5)); //on parts du principe que  l'arrête du rectangle en pratique et en théorique sont identiques
+                        double p1 = (double)non_conforme[i] / pop;
+                        val = (Math.Pow(p1 * (1 - p1) / pop, 0.5)); //on parts du principe que  l'arrête du rectangle en pratique et en théorique sont identiques
                         sigma_p.Add(val);
-                         val_b = (Math.Pow(pb * (1 - pb) / (double)pop, 0.5));
+                         val_b = (Math.Pow(pb * (1 - pb) / pop, 0.5));
                         Z.Add((p_laney[i] - pb) / val_b);
                         if (i > 0)
                         {
