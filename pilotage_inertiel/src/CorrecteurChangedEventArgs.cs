@@ -1,5 +1,3 @@
-using System;
-
 namespace pilotage_inertiel
 {
     public class CorrecteurChangedEventArgs : System.EventArgs

@@ -1,5 +1,3 @@
-using System.Windows;
-
 namespace pilotage_inertiel
 { 
    /// <summary>
