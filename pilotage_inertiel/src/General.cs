@@ -426,14 +426,14 @@ namespace pilotage_inertiel
 
                                             string context = values[4];
 
-                                            double.TryParse(values[values.Count() - 1], out double value1);
+                                            double.TryParse(values[values.Count() - 1], out double id_controle);
                                             List<double> value_liste = new List<double>();
                                             for (int index = 5; index < values.Count() - 1; index++)
                                             {
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }
 
-                                            M_CT m_ct = new M_CT(value_liste, date, context, (int)value1);
+                                            M_CT m_ct = new M_CT(value_liste, date, context, (int)id_controle);
                                             cote.Add_historique(m_ct);
 
                                             if (Controle_historique.nb_controle < cote.Controle_historique.Count)
@@ -454,14 +454,14 @@ namespace pilotage_inertiel
                                         {
                                             string context = values[4];
 
-                                            double.TryParse(values[3], out double value1);
+                                            double.TryParse(values[3], out double id_controle);
                                             List<double> value_liste = new List<double>();
                                             for (int index = 5; index < values.Count() - 1; index++)
                                             {
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }
 
-                                            M_CT m_ct = new M_CT(value_liste, context, (int)value1);
+                                            M_CT m_ct = new M_CT(value_liste, context, (int)id_controle);
                                             cote.Add_historique(m_ct);
 
                                             if (Controle_historique.nb_controle < cote.Controle_historique.Count)
@@ -482,14 +482,14 @@ namespace pilotage_inertiel
                                         {
                                             string context = values[4];
 
-                                            double.TryParse(values[3], out double value1);
+                                            double.TryParse(values[3], out double id_controle);
                                             List<double> value_liste = new List<double>();
                                             for (int index = 5; index < values.Count() - 1; index++)
                                             {
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }
 
-                                            M_CT m_ct = new M_CT(value_liste, context, (int)value1);
+                                            M_CT m_ct = new M_CT(value_liste, context, (int)id_controle);
                                             cote.Add_historique(m_ct);
 
                                             if (Controle_historique.nb_controle < cote.Controle_historique.Count)
@@ -548,7 +548,7 @@ namespace pilotage_inertiel
                                         if (correcteur != null)
                                         {
                                             DateTime date = DateTime.Parse(values[3]);
-                                            double.TryParse(values[values.Count() - 1], out double value1);
+                                            double.TryParse(values[values.Count() - 1], out double id_controle);
 
                                             List<double> value_liste = new List<double>();
                                             string context = values[4];
@@ -557,7 +557,7 @@ namespace pilotage_inertiel
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }
 
-                                            M_CT m_ct = new M_CT(value_liste, date, context, (int)value1);
+                                            M_CT m_ct = new M_CT(value_liste, date, context, (int)id_controle);
                                             correcteur.Add_historique(m_ct);
                                         }
                                     }
@@ -572,7 +572,7 @@ namespace pilotage_inertiel
                                         Correcteur correcteur = pilotage.Get_correcteur(nom);
                                         if (correcteur != null)
                                         {
-                                            double.TryParse(values[3], out double value1);
+                                            double.TryParse(values[3], out double id_controle);
 
                                             List<double> value_liste = new List<double>();
                                             string context = values[4];
@@ -581,7 +581,7 @@ namespace pilotage_inertiel
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }
 
-                                            M_CT m_ct = new M_CT(value_liste, context, (int)value1);
+                                            M_CT m_ct = new M_CT(value_liste, context, (int)id_controle);
                                             correcteur.Add_historique(m_ct);
                                         }
                                     }
@@ -596,7 +596,7 @@ namespace pilotage_inertiel
                                         Correcteur correcteur = id_read ? pilotage.Get_correcteur_by_id(id) : null;
                                         if ((id_read) && (correcteur != null))
                                         {
-                                            double.TryParse(values[3], out double value1);
+                                            double.TryParse(values[3], out double id_controle);
 
                                             List<double> value_liste = new List<double>();
                                             string context = values[4];
@@ -605,7 +605,7 @@ namespace pilotage_inertiel
                                                 value_liste.Add(PointVirgule(values[index]));
                                             }
 
-                                            M_CT m_ct = new M_CT(value_liste, context, (int)value1);
+                                            M_CT m_ct = new M_CT(value_liste, context, (int)id_controle);
                                             correcteur.Add_historique(m_ct);
                                         }
                                     }

@@ -389,8 +389,7 @@ namespace pilotage_inertiel
     }
 
     /// <summary>
-    /// If none is current, returns a new C_0 context that is not added to the list and not kept as
-    /// current.
+    /// If none is current, a new C_0 context, not added to the list, becomes the current one.
     /// </summary>
     public Contexte Get_current_contexte()
     {
@@ -1285,21 +1284,15 @@ namespace pilotage_inertiel
     /// </summary>
     private bool Update_ecart_avec_filtre()
     {
-      var start = System.DateTime.Now;
-
       foreach (Cote c in this.Get_contexte_cote())
       {
         c.Set_ecart(c.Cible - c.Get_moyenne());
         c.Set_ecart_filtre(c.Cible - c.Get_moyenne());
-        double ecart = c.Get_ecart();
 
         // Half-width of the process spread implied by the capability. Example: It 0.6, Cp 1.33
         // gives about 0.075; the target standard deviation is It/6 = 0.1.
         double borne = c.It / c.Cp / 6.0;
         double ecarttype_cible = c.It / 6.0;
-
-        double cible = c.Cible;
-        double moyenne = c.Get_moyenne();
 
         if (ponderation_reglage)
         {
@@ -1495,7 +1488,6 @@ namespace pilotage_inertiel
         {
           double cor = c.Correction;
           Double value_min = c.Correction_min;
-          String str_nom = c.Nom;
           if (Math.Abs(cor) < value_min)
           {
             if (supprimer_petite_correction == true)
@@ -1667,7 +1659,7 @@ namespace pilotage_inertiel
       int sc = 0;
       // Starts true and turns false on any NaN correction; this is the value returned to the
       // caller.
-      bool corr_nan = true;
+      bool sans_nan = true;
       foreach (Correcteur c in this.correcteur_list)
       {
         if (correcteur_local.Contains(c))
@@ -1675,10 +1667,9 @@ namespace pilotage_inertiel
           double cor = c.Correction;
           if (Double.IsNaN(cor))
           {
-            corr_nan = false;
+            sans_nan = false;
           }
           double value_min = c.Correction_min;
-          String str_nom = c.Nom;
           if (Math.Abs(cor) < value_min)
           {
             if (supprimer_petite_correction == true)
@@ -1703,7 +1694,7 @@ namespace pilotage_inertiel
 
       this.Update_correction();
       this.correcteurChanged(new CorrecteurChangedEventArgs());
-      return corr_nan;
+      return sans_nan;
     }
     /// <summary>
     /// Recomputes the deviation left after correction: raw deviation minus raw coefficients times
