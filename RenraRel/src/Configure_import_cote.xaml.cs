@@ -1,7 +1,5 @@
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Forms.Integration;
 using unvell.ReoGrid.CellTypes;

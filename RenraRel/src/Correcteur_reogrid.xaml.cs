@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Forms.Integration;
-using System.Windows.Media;
 using System.Windows.Shapes;
 using unvell.ReoGrid;
 using unvell.ReoGrid.Events;
-using unvell.ReoGrid.Graphics;
 using unvell.ReoGrid.DataFormat;
-using System.ComponentModel;
 using unvell.ReoGrid.CellTypes;
 using pilotage_inertiel;
 using ContextMenuStrip = System.Windows.Forms.ContextMenuStrip;

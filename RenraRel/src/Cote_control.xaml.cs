@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using unvell.ReoGrid.CellTypes;
 using pilotage_inertiel;
 
 namespace RenraRel

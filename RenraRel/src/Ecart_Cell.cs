@@ -3,7 +3,6 @@ using unvell.ReoGrid.Graphics;
 using unvell.ReoGrid.Rendering;
 using unvell.ReoGrid.CellTypes;
 using System;
-using System.Drawing;
 using System.Linq;
 
 namespace RenraRel

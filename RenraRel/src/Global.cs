@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Microsoft.Win32;
 
 namespace RenraRel

@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Media;
 
 namespace RenraRel

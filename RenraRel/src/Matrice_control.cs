@@ -1,4 +1,3 @@
-using Meta.Numerics.Statistics;
 using Meta.Numerics.Statistics.Distributions;
 using pilotage_inertiel;
 using System;
@@ -6,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using unvell.ReoGrid;
-using unvell.ReoGrid.CellTypes;
 using unvell.ReoGrid.DataFormat;
 using unvell.ReoGrid.Events;
 

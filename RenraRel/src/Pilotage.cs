@@ -1,8 +1,6 @@
-using Microsoft.Win32;
 using pilotage_inertiel;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;

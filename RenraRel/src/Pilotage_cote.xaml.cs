@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using System.Windows.Forms;
 
-using elli_design;
 using pilotage_inertiel;
 
 namespace RenraRel

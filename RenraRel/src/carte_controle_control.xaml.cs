@@ -1,4 +1,3 @@
-using elli_design;
 using System.Windows.Forms.Integration;
 
 namespace RenraRel

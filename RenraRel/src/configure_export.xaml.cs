@@ -1,6 +1,4 @@
-using unvell.ReoGrid;
 using System.Windows.Controls;
-using System.Windows;
 
 
 namespace RenraRel

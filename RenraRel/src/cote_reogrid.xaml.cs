@@ -1,19 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using unvell.ReoGrid;
-using System.Windows.Media.Animation;
 using System.Windows.Forms.Integration;
-using System.Windows.Interop;
 using unvell.ReoGrid.CellTypes;
-using System.Windows.Threading;
 using unvell.ReoGrid.Rendering;
 using pilotage_inertiel;
 

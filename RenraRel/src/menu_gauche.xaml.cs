@@ -1,7 +1,5 @@
-using System.CodeDom;
 using System.Windows;
 using System.Windows.Controls;
-using RenraRel;
 
 namespace RenraRel
 {

@@ -1,15 +1,12 @@
 using pilotage_inertiel;
 using System;
-using System.Linq;
 using System.Collections.Generic;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Media;
 using unvell.ReoGrid;
 using unvell.ReoGrid.Events;
 using unvell.ReoGrid.DataFormat;
 using unvell.ReoGrid.CellTypes;
-using RenraRel;
 using WindowsFormsControl = System.Windows.Forms.Control;
 using System.Windows.Forms.Integration;
 
