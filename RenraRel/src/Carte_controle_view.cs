@@ -254,8 +254,7 @@ namespace RenraRel
 
         void envoie_donnee_grid(EnregistrementIxsato.Caracteristique caract, Panel grid)
         {
-            Meta.Numerics.Statistics.Sample sample = new Meta.Numerics.Statistics.Sample();
-            sample = getSample(caract);
+            Meta.Numerics.Statistics.Sample sample = getSample(caract);
             // The panel stays empty with fewer than two values, and also when the standard
             // deviation cannot be computed.
             if (sample.Count < 2) return; // impossible de calculer des stat sur sample de valeur unique
@@ -310,7 +309,7 @@ namespace RenraRel
             l1.Font = design.fontTitle;
             l1.Location = new System.Drawing.Point((int)(10 * scale), (int)(10 * scale));
             l1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            l1.Size = new System.Drawing.Size((int)(grid.Width), (int)(20 * scale));
+            l1.Size = new System.Drawing.Size(grid.Width, (int)(20 * scale));
             Label l2 = new Label();
             l2.Text = "X = " + Format(m, Math_Stat_C.function_generales.format_adapté(m, s));
             l2.Font = new System.Drawing.Font(design.font, 10f);
@@ -328,7 +327,7 @@ namespace RenraRel
             l5.Font = new System.Drawing.Font(design.font, 12f);
             l5.Location = new System.Drawing.Point(0, (int)(85 * scale));
             l5.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            l5.Size = new System.Drawing.Size((int)(grid.Width), (int)(20 * scale));
+            l5.Size = new System.Drawing.Size(grid.Width, (int)(20 * scale));
             // Below 1 shows the warning colour, from 1 to 1.33 the limit colour, and 1.33 or more
             // the ok colour.
             if (Pp < 0.67) l5.ForeColor = design.warningCol;
@@ -340,7 +339,7 @@ namespace RenraRel
             l6.Font = new System.Drawing.Font(design.font, 12f);
             l6.Location = new System.Drawing.Point(0, (int)(108 * scale));
             l6.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            l6.Size = new System.Drawing.Size((int)(grid.Width), (int)(20 * scale));
+            l6.Size = new System.Drawing.Size(grid.Width, (int)(20 * scale));
             if (Ppk < 0.67) l6.ForeColor = design.warningCol;
             else if (Ppk < 1) l6.ForeColor = design.warningCol;
             else if (Ppk < 1.33) l6.ForeColor = design.limiteCol;
@@ -350,13 +349,13 @@ namespace RenraRel
             l7.Font = new System.Drawing.Font(design.font, 8f);
             l7.Location = new System.Drawing.Point(0, (int)(135 * scale));
             l7.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            l7.Size = new System.Drawing.Size((int)(grid.Width / 2), (int)(15 * scale));
+            l7.Size = new System.Drawing.Size(grid.Width / 2, (int)(15 * scale));
             Label l8 = new Label();
             l8.Text = "%NCu = " + Format(PCS, "0.000");
             l8.Font = new System.Drawing.Font(design.font, 8f);
-            l8.Location = new System.Drawing.Point((int)(grid.Width / 2), (int)(135));
+            l8.Location = new System.Drawing.Point(grid.Width / 2, 135);
             l8.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            l8.Size = new System.Drawing.Size((int)(grid.Width / 2), (int)(15 * scale));
+            l8.Size = new System.Drawing.Size(grid.Width / 2, (int)(15 * scale));
             grid.Controls.Add(l1);
 
             grid.Controls.Add(l2);

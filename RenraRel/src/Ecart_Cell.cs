@@ -37,7 +37,6 @@ namespace RenraRel
             int middle = (int)(Math.Round(Bounds.Height / 2f));
             int l = (int)Math.Min((Bounds.Height) - 1, Bounds.Height - 1);
             int rec = 75 * (int)Math.Min((Bounds.Height) - 1, Bounds.Height - 1) / 100;
-            int half_echelle = (int)(Math.Round(res * (Bounds.Width - 12)));
 
             int start_x = 0, width = 0;
             if (res > 0)

@@ -302,7 +302,7 @@ namespace RenraRel
             }
             if (data.ToCharArray()[0] == '=')
             {
-                formula = ((object)e.NewData).ToString().Substring(1);
+                formula = e.NewData.ToString().Substring(1);
                 CellPosition current_cell = new CellPosition(e.Cell.Row, e.Cell.Column);
                 Cell c = sheet.GetCell(current_cell);
                 c.Formula = formula;

@@ -34,7 +34,7 @@ namespace RenraRel
 		/// </summary>
 		private void refresh()
 		{
-			contexte_list = (List<Contexte>)Global.pilotage.Get_all_contexte();
+			contexte_list = Global.pilotage.Get_all_contexte();
             correcteur_list = Global.pilotage.Get_all_correcteur();
             CollectionViewSource.GetDefaultView(this.contexte_list).Refresh();
 			refresh_simple();
@@ -80,7 +80,6 @@ namespace RenraRel
 		/// </summary>
 		private void txtNum_TextChanged(object sender, TextChangedEventArgs e)
 		{
-			TextBox txtBox = (TextBox)sender;
 			double num = Global.PointVirgule(this.txtNum.Text);
 			if (num != double.MaxValue)
 			{

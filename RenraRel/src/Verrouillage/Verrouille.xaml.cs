@@ -16,8 +16,6 @@ namespace RenraRel.Verrouillage
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            var pass1Text= pass1.Text;
-            var pass2Text = pass2.Text;
             // Pilotage decides whether the two entries match; on refusal the window stays open
             // with the message and closes only on success.
             if (!Global.pilotage.Verrouille_pilotage(pass1.Text, pass2.Text))
