@@ -244,9 +244,9 @@ namespace RenraRel
             Meta.Numerics.Statistics.Sample s = new Meta.Numerics.Statistics.Sample();
 
             foreach (EnregistrementIxsato.Echantillon e in caract.getEchantillons())
-                foreach (string eea in e.GetValues())
+                foreach (string valeur in e.GetValues())
                 {
-                    double d = Math_Stat_C.function_generales.PointVirgule(eea);
+                    double d = Math_Stat_C.function_generales.PointVirgule(valeur);
                     if (d != double.MaxValue) s.Add(d);
                 }
             return s;
