@@ -428,7 +428,7 @@ namespace Histogramme2014
 								max_comp = Math.Max(max_comp, SD1[n].His[j].Nb);
 							}
 
-							if (!Sans_courbe | (Sans_courbe & checkbox1.Checked))
+							if (!Sans_courbe | checkbox1.Checked)
 							{
 								serie = "G" + i;
 								chart1.Series.Add(serie);
@@ -469,7 +469,7 @@ namespace Histogramme2014
 							}
 						}
 
-						if (!Sans_courbe | (Sans_courbe & checkbox1.Checked))
+						if (!Sans_courbe | checkbox1.Checked)
 						{
 							if (don[n].Tableau.Count > 1)
 							{
