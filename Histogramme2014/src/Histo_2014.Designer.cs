@@ -7,7 +7,7 @@ namespace Histogramme2014
 	{
 		
 
-		public Histo_2014(type_distrib _type_Distrib = Capabilite.type_distrib.Normale) : base()
+		public Histo_2014(type_distrib _type_Distrib = Capabilite.type_distrib.Normale)
 		{
 			Load += Control_histo_Load;
 

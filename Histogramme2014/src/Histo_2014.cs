@@ -25,7 +25,7 @@ namespace Histogramme2014
 			public bool pas_de_perte, pas_de_cible;
             public double[] Tableau1;
 			
-			public Hist_A_donner() : base()
+			public Hist_A_donner()
 			{
 				Tableau = new Meta.Numerics.Statistics.Sample();
 			}
@@ -111,7 +111,7 @@ namespace Histogramme2014
 		private SD[] SD1;
 		private Capabilite.type_distrib type_Distrib;
 
-        public Histo_2014(int i) : base()
+        public Histo_2014(int i)
 		{
 			Load += Control_histo_Load;
 
@@ -291,7 +291,7 @@ namespace Histogramme2014
 							stat.His[Z].Nb += 1;
 						}
 					}
-					else if (stat.nb_valeur == 1d)
+					else if (stat.nb_valeur == 1)
 					{
 						stat.MoyMin = don[i].Tableau.ElementAtOrDefault(0);
 						stat.MoyMax = don[i].Tableau.ElementAtOrDefault(0);
@@ -396,7 +396,7 @@ namespace Histogramme2014
 						if (serie == null)
 							serie = "M" + i;
 						int v = 0;
-						string nom_unique = serie ?? "";
+						string nom_unique = serie;
 						// Chart series names must be unique, so a repeated Nom gets the suffix _1,
 						// _2 and so on.
 						while (chart1.Series.IndexOf(nom_unique) > -1)
@@ -677,7 +677,7 @@ namespace Histogramme2014
 						double pas = SD1[n].sig / 5d;
 						// The curve is sampled from mean - 3 sig to mean + 3 sig in steps of
 						// sig/5, about 31 points.
-						for (double i = u; pas >= 0 ? i <= d : i >= d; i += pas)
+						for (double i = u; i <= d; i += pas)
 						{
 							var g = Function_stat.loi_normale(i, SD1[n].Moy, SD1[n].sig);
 							g *= e;
