@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Linq;
 
-public class askLicence : El_protect.EllipseProtect
+public class askLicence : EllipseProtect
 {
 	/// <summary>
 	/// True only while the constructor sets the language radio buttons, so the language handler
@@ -21,7 +21,7 @@ public class askLicence : El_protect.EllipseProtect
 
 	public int cancel;
 
-	private readonly El_protect.EllipseProtect protect;
+	private readonly EllipseProtect protect;
 
 	private readonly Control control;
 
@@ -139,7 +139,7 @@ public class askLicence : El_protect.EllipseProtect
 
 	public elli_design.Design design = new elli_design.Design();
 
-	public askLicence(El_protect.EllipseProtect _protect, Control _control)
+	public askLicence(EllipseProtect _protect, Control _control)
 	{
 		control = _control;
 		Application.EnableVisualStyles();
@@ -287,9 +287,9 @@ public class askLicence : El_protect.EllipseProtect
 		// only machine identifiers and software. Every value is URL-encoded.
 		if (licenceInfo.isOK())
 		{
-			return text + "?cf-n=" + HttpUtility.UrlEncode(licenceInfo.name) + "&cf-c=" + HttpUtility.UrlEncode(licenceInfo.activationCode) + "&cf-e=" + HttpUtility.UrlEncode(licenceInfo.email) + "&cf-m=" + HttpUtility.UrlEncode(El_protect.EllipseProtect.GetMachineUUID()) + "&cf-t=" + HttpUtility.UrlEncode(protect.software) + "&cf-mac=" + HttpUtility.UrlEncode(El_protect.EllipseProtect.GetMachineRealMACADRESS());
+			return text + "?cf-n=" + HttpUtility.UrlEncode(licenceInfo.name) + "&cf-c=" + HttpUtility.UrlEncode(licenceInfo.activationCode) + "&cf-e=" + HttpUtility.UrlEncode(licenceInfo.email) + "&cf-m=" + HttpUtility.UrlEncode(EllipseProtect.GetMachineUUID()) + "&cf-t=" + HttpUtility.UrlEncode(protect.software) + "&cf-mac=" + HttpUtility.UrlEncode(EllipseProtect.GetMachineRealMACADRESS());
 		}
-		return text + "?&cf-m=" + HttpUtility.UrlEncode(El_protect.EllipseProtect.GetMachineUUID()) + "&cf-mac=" + HttpUtility.UrlEncode(El_protect.EllipseProtect.GetMachineRealMACADRESS()) + "&cf-t=" + HttpUtility.UrlEncode(protect.software);
+		return text + "?&cf-m=" + HttpUtility.UrlEncode(EllipseProtect.GetMachineUUID()) + "&cf-mac=" + HttpUtility.UrlEncode(EllipseProtect.GetMachineRealMACADRESS()) + "&cf-t=" + HttpUtility.UrlEncode(protect.software);
 	}
 
 	public void GoToWebSite()
@@ -309,10 +309,10 @@ public class askLicence : El_protect.EllipseProtect
 			string value = "";
 			// Single throws when there are zero or several binding elements; the catch then
 			// returns an empty proxy.
-			XElement xElement = (from el in XElement.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Elements("system.serviceModel").Elements("bindings")
+			XElement xElement = XElement.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Elements("system.serviceModel").Elements("bindings")
 				.Elements("basicHttpBinding")
 				.Elements("binding")
-				select el).Single();
+				.Single();
 			if (xElement.Attribute("proxyAddress") != null)
 			{
 				value = xElement.Attribute("proxyAddress").Value;
@@ -343,7 +343,7 @@ public class askLicence : El_protect.EllipseProtect
 		if (userName.Length > 0)
 		{
 			bool serverAuthSaved = SetServerAuth(userName, password);
-			bool localAuthSaved = El_protect.EllipseProtect.SaveLocalUserAuths(userName, password, serverAddress);
+			bool localAuthSaved = EllipseProtect.SaveLocalUserAuths(userName, password, serverAddress);
 			// Credentials are written to two stores; the error label shows only when both writes
 			// fail, and is hidden again once one succeeds.
 			ErrorSaveAuthsLbl.Visible = !serverAuthSaved && !localAuthSaved;
@@ -362,7 +362,7 @@ public class askLicence : El_protect.EllipseProtect
 			}
 			else if (proxy != GetProxyFromDoc())
 			{
-				El_protect.EllipseProtect.UnsetProxy();
+				EllipseProtect.UnsetProxy();
 			}
 			OnValidateAskLicence(new AskLicenceEventArgs());
 		}
@@ -373,7 +373,7 @@ public class askLicence : El_protect.EllipseProtect
 			UnsetServerAuth();
 			if (proxy != GetProxyFromDoc())
 			{
-				El_protect.EllipseProtect.UnsetProxy();
+				EllipseProtect.UnsetProxy();
 			}
 		}
 		ValidateBtn.Enabled = true;
@@ -661,7 +661,6 @@ public class askLicence : El_protect.EllipseProtect
 			AppSettingsSection appSettingsSection = (AppSettingsSection)ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).GetSection("appSettings");
 			if (appSettingsSection.Settings.Count != 0)
 			{
-				string value = "";
 				Dictionary<string, string> dictionary = new Dictionary<string, string>();
 				string[] allKeys = appSettingsSection.Settings.AllKeys;
 				foreach (string key in allKeys)
@@ -670,8 +669,7 @@ public class askLicence : El_protect.EllipseProtect
 					// an empty dictionary.
 					if (Array.Exists(keys, (string x) => x == key))
 					{
-						value = appSettingsSection.Settings[key].Value;
-						dictionary.Add(key, value);
+						dictionary.Add(key, appSettingsSection.Settings[key].Value);
 					}
 				}
 				return dictionary;
@@ -1034,8 +1032,5 @@ public class askLicence : El_protect.EllipseProtect
 
 	public class AskLicenceEventArgs : EventArgs
 	{
-		public AskLicenceEventArgs()
-		{
-		}
 	}
 }
