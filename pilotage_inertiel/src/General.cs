@@ -378,9 +378,8 @@ namespace pilotage_inertiel
                                     if (values.Count() > 3)
                                     {
                                         String contexte = values[3];
-                                        int id = 0;
                                         double.TryParse(values[2], out double result);
-                                        id = (int)result;
+                                        int id = (int)result;
                                         pilotage.controle_historique.Add(new Controle_historique(contexte, id));
                                         if (Controle_historique.nb_controle < pilotage.controle_historique.Count)
                                             Controle_historique.nb_controle = pilotage.controle_historique.Count;

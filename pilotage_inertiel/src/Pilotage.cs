@@ -100,8 +100,8 @@ namespace pilotage_inertiel
     public List<CoefficientMatrice> matrice_list;
 
     /// <summary>
-    /// Creates context C_0 and makes it current before any dimension exists. The local list_split
-    /// here hides the field, which stays null until Change_list_split runs.
+    /// Creates context C_0 and makes it current before any dimension exists. The field list_split
+    /// stays null until Change_list_split runs.
     /// </summary>
     public Pilotage()
     {
@@ -125,7 +125,6 @@ namespace pilotage_inertiel
       zoom_matrice = 1.0f;
       zoom_pilotage_cote = 1.0f;
       zoom_pilotage_correcteur = 1.0f;
-      char[] list_split = { ';', ',', '\t' };
 
       controle_historique = new List<Controle_historique>();
 
@@ -688,8 +687,7 @@ namespace pilotage_inertiel
       {
         contexte.Remove_cote(c, this);
       }
-      Predicate<CoefficientMatrice> _cm = (CoefficientMatrice _c) => { return _c.cote == c; };
-      this.matrice_list.RemoveAll(_cm);
+      this.matrice_list.RemoveAll(_c => _c.cote == c);
       this.cote_list.Remove(c);
       ReorderID();
     }
@@ -816,8 +814,6 @@ namespace pilotage_inertiel
       List<Correcteur> correcteur_local = new List<Correcteur>();
 
       bool sans_valeur = true;
-
-      Vector<double> delta_cote = Vector<double>.Build.Dense(Get_contexte_cote().Count);
 
       foreach (CoefficientMatrice m in matrice_list)
       {
@@ -1066,8 +1062,7 @@ namespace pilotage_inertiel
       {
         contexte.Remove_correcteur(c, this);
       }
-      Predicate<CoefficientMatrice> _cm = (CoefficientMatrice _c) => { return _c.correcteur == c; };
-      this.matrice_list.RemoveAll(_cm);
+      this.matrice_list.RemoveAll(_c => _c.correcteur == c);
       this.correcteur_list.Remove(c);
       ReorderID();
     }
@@ -1434,8 +1429,7 @@ namespace pilotage_inertiel
       Vector<double> delta_cote = Vector<double>.Build.Dense(cote_local.Count);
       for (int j = 0; j < this.cote_list.Count; j++)
       {
-        double e = 0.0;
-        e = this.cote_list[j].Get_ecart_filtre();
+        double e = this.cote_list[j].Get_ecart_filtre();
         if (cote_local.Contains(this.cote_list[j]))
         {
           int index = cote_local.IndexOf(this.cote_list[j]);
@@ -1614,8 +1608,7 @@ namespace pilotage_inertiel
       Vector<double> delta_cote = Vector<double>.Build.Dense(cote_local.Count);
       for (int j = 0; j < this.cote_list.Count; j++)
       {
-        double ecart = 0.0;
-        ecart = this.cote_list[j].Get_ecart_filtre();
+        double ecart = this.cote_list[j].Get_ecart_filtre();
         // Removes the part already absorbed by the first pass, so the second stage never corrects
         // the same deviation twice.
         ecart -= this.cote_list[j].Get_ecart_apres_origine();
