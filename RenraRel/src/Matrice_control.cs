@@ -52,7 +52,6 @@ namespace RenraRel
 
 
             sheet = grid.CurrentWorksheet;
-            sheet = grid.CurrentWorksheet;
             // The handlers go on the sheet taken here. Refresh calls Reset on that same object, so
             // they stay attached.
             sheet.AfterCellEdit += (s, e) => { after_cell_edit(s, e); };

@@ -28,7 +28,6 @@ namespace RenraRel.Historique
 
             InitializeComponent();
             grid = new ReoGridControl();
-            grid = new ReoGridControl();
             var host = new WindowsFormsHost();
             host.Child = grid;
             MainGrid.Children.Add(host);
